@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class DiamondParent : MonoBehaviour
+{
+    void Start()
+    {
+
+    }
+
+    void Update()
+    {
+
+    }
+}

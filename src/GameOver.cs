@@ -1,0 +1,41 @@
+using UnityEngine;
+
+public class GameOver : MonoBehaviour {
+
+    public static void Run()
+    {
+      
+
+        // Both turn buttons are switched off so no turn can be asked for after death.
+        GameObject.Find("TurnGUI").GetComponent<LeftTurnGUI>().ObjectState = TurnGUI.State.notActive;
+        GameObject.Find("TurnGUI").GetComponent<RightTurnGUI>().ObjectState = TurnGUI.State.notActive;
+    }
+
+    void Start ()
+	{
+		Camera cam = Camera.main;
+		CameraShaker shaker = cam.GetComponent<CameraShaker>();
+		if (shaker != null)
+		{
+			shaker.StopCheckingIdDead();
+			GameSystem.CharacterNode.StartCoroutine (shaker.ShakeFor (0.3f));
+		}
+	}
+	
+	// Update is called once per frame
+	void Update () 
+	{
+		Camera cam = Camera.main;
+		CameraShaker shaker = cam.GetComponent<CameraShaker>();
+		
+		// The object stays until the camera shake ends, then restores the default speed and
+		// removes itself.
+		if(shaker == null || shaker.shaking == false)
+		{
+			GameSystem.Speed = GameSystem.DefaultSpeed;
+			Destroy(this);
+			Destroy(gameObject);
+		}
+	
+	}
+}

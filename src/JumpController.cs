@@ -1,0 +1,64 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+public class JumpController : Controller
+{
+	
+	private List<UstEngel> altEngel;
+	private List<Vector3> altEngelPositions;
+
+	public JumpController(CharacterNode character) : base(character)
+	{
+		
+		// Both subscriptions live as long as their sources, and a controller is built in
+		// CharacterNode.Start only after InputController exists.
+		GraphFollower.Instance.NodeUnderChanged += Instance_NodeUnderChanged;
+		Character.InputController.JumpRequest += InputController_JumpRequest;
+	}
+	
+	public void InputController_JumpRequest(object sender, System.EventArgs e)
+	{
+		Character.ActiveController = this;
+	}
+
+	void Instance_NodeUnderChanged (GraphFollower sender, GraphNode oldNode)
+    {
+		// The nearby obstacles are gathered from the node now targeted and sorted by distance from
+		// the character.
+		altEngel = GraphFollower.Instance.CurrentTarget.GraphObject.Node.FindDecors<UstEngel>();
+		altEngel.DistanceSorter(transform.position);
+	}
+	
+	private void SetAltEngelPosition ()
+    {	
+		altEngelPositions = new List<Vector3>();
+		
+		for(int positionIndex = 0 ; positionIndex < altEngel.Count ; positionIndex++)
+		{
+			altEngelPositions.Add(altEngel[positionIndex].transform.position);
+		}
+	}
+
+    protected void JumpCharacter()
+    {
+    }
+
+    protected override void OnUpdate(float deltaTime)
+    {
+		if(altEngel != null)
+			for (int i = altEngel.Count - 1; i >= 0; i--)
+			{
+				// The test dots forward with a world position rather than with the offset from the
+				// character, so it depends on where the world origin lies.
+				if (Vector3.Dot(transform.forward, altEngel[i].transform.position) < 0)
+				{
+					altEngel.RemoveAt(i);
+				}
+			}
+
+    }
+
+    public override void DivergeDelta(float divergeDelta)
+    {
+    }
+}

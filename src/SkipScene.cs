@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class SkipScene : MonoBehaviour
+{
+    void Start()
+    {
+
+    }
+
+    void Update()
+    {
+
+    }
+}
