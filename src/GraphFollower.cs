@@ -213,7 +213,10 @@ public class GraphFollower : SingletonBehaviour<GraphFollower>
         }
 
         path.Add(new PathObject(pathObject));
-        CheckTurnPoint();
+        if (path.Count == 1)
+        {
+            CheckTurnPoint();
+        }
         if (PathObjectAdded != null)
         {
             PathObjectAdded(this);

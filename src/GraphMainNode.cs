@@ -67,7 +67,7 @@ public class GraphMainNode : GraphNode
 					GameObject newObject = null;
 					// A random turn layout may have no pooled piece; falling back to the straight
 					// piece keeps the track from ending.
-					newObject = PoolSystem.NeedObject(GameSystem.ActiveSpace.MakeNodeName());
+					newObject = PoolSystem.NeedObject(IsNameSpaceChanger ? GraphNameSpace.MakeGateNodeName(NameSpace, GameSystem.ActiveSpace.Name) : GameSystem.ActiveSpace.MakeNodeName());
 					if (newObject == null)
 					{
 						newObject = PoolSystem.NeedObject(GameSystem.ActiveSpace.MakeMainNodeName());

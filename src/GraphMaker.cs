@@ -41,7 +41,7 @@ public static class GraphMaker
 	}
 	
 	/// <summary>
-	/// Samples the piece every 10 units from its start; at each step decors are tried in shuffled
+	/// Samples the piece every GameSystem.decorDistance from its start; at each step decors are tried in shuffled
 	/// order and each lane rolls against the decor's probability.
 	/// </summary>
 	static void RandomDecorateNode(GraphNode mainNode, float whereAreWe)
@@ -50,7 +50,7 @@ public static class GraphMaker
 		
 		float lengthToDecorate = mainNode.GetLocalLength();
 		
-		const float decorationIntervalLength = 10f;
+		float decorationIntervalLength = GameSystem.decorDistance;
 		
 		float distanceToBeginPoint = 0;
 		

@@ -31,7 +31,7 @@ public class GraphTurningNode : GraphNode
                 if (ep.ContactedEnterPoint == null)
                 {
                     GameObject graphObject = null;
-                    graphObject = PoolSystem.NeedObject(GameSystem.ActiveSpace.MakeMainNodeName());
+                    graphObject = PoolSystem.NeedObject(IsNameSpaceChanger ? GraphNameSpace.MakeGateNodeName(NameSpace, GameSystem.ActiveSpace.Name) : GameSystem.ActiveSpace.MakeMainNodeName());
                     GraphNode node = graphObject.GetComponent<GraphNode>();
                     ep.ContactedEnterPoint = node.EnterPoint;
                     createdObjectContainer.Add(new WeakReference<GameObject>(node.gameObject));
