@@ -18,13 +18,13 @@ public static class Console
 	[Conditional("UNITY_EDITOR")]
 	public static void LogError (object m)
 	{
-		Debug.LogError (m);
+		UnityEngine.Debug.LogError (m);
 	}
 
 	[Conditional("UNITY_EDITOR")]
 	public static void LogWarning (object m)
 	{
-		Debug.LogWarning (m);
+		UnityEngine.Debug.LogWarning (m);
 	}
 
 	#endregion

@@ -7,7 +7,8 @@ public enum CrashMaterialType {
 	/// </summary>
 	Metal = 0,
 	Wood = 1,
-	Rock = 2
+	Rock = 2,
+	Diamond = 3
 }
 /// <summary>
 /// 발생한 혹은 발생시킬 충돌 종류를 명시하는 열거체입니다.

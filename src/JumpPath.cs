@@ -1,4 +1,3 @@
-using DiamondWallGame.Extensions;
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using DiamondWallGame.Extensions;
 
 /// <summary>
 /// A pausable MonoBehaviour class which listens FixedUpdate method call.

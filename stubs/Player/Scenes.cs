@@ -1,0 +1,12 @@
+// The host's scene list: the order gives each scene its level index, the first is the one the
+// player starts with. Each builder makes the objects the scene's code looks up, with the values an
+// inspector would have set.
+using UnityEngine;
+
+public static class Scenes
+{
+    public static void Register()
+    {
+        Host.RegisterScene("FirmLogo", FirmLogoScene.Build);
+    }
+}

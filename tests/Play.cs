@@ -1,0 +1,36 @@
+// Runs the game's scenes under the engine stand-in for the tests, as the host program does.
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+static class Play
+{
+    /// <summary>Empties the engine, registers the host's scenes and loads one.</summary>
+    public static void Start(string scene)
+    {
+        Host.Reset();
+        Scenes.Register();
+        Host.LoadScene(scene);
+    }
+
+    public static void Frames(int count)
+    {
+        for (int i = 0; i < count; i++) Host.Frame();
+    }
+
+    /// <summary>Presses at a point of the screen (from the top left) for one frame and releases.</summary>
+    public static void Click(float x, float y)
+    {
+        Input.SetMousePosition(new Vector2(x, y));
+        Input.SetMouseButton(0, true);
+        Host.Frame();
+        Input.SetMouseButton(0, false);
+        Host.Frame();
+    }
+
+    public static bool Logged(string text) { return Host.Logs.Any(l => l.Contains(text)); }
+
+    public static string LoadedScene { get { return Host.SceneNames.ElementAt(Application.loadedLevel); } }
+}
