@@ -8,5 +8,9 @@ public static class Scenes
     public static void Register()
     {
         Host.RegisterScene("FirmLogo", FirmLogoScene.Build);
+        Host.RegisterScene("LoadingScreen", LoadingScreenScene.Build);
+        Host.RegisterScene("Menu", MenuScene.Build);
+        StoryScene.Register();
+        Host.RegisterScene("Story", StoryScene.Build);
     }
 }

@@ -8,6 +8,22 @@ namespace UnityEngine
         public AudioClip(string name) { this.name = name; }
     }
 
+    public sealed class AudioListener
+    {
+        static float globalVolume = 1f;
+
+        /// <summary>The volume of all sound: 0 mutes the game.</summary>
+        public static float volume
+        {
+            get { return globalVolume; }
+            set
+            {
+                if (globalVolume != value) Host.Print("[sound] volume " + value);
+                globalVolume = value;
+            }
+        }
+    }
+
     public sealed class AudioSource : Behaviour
     {
         public AudioClip clip { get; set; }
@@ -27,7 +43,8 @@ namespace UnityEngine
 
         void Note(string what)
         {
-            Host.Print("[sound] " + what + " " + (clip == null ? "(no clip)" : clip.name) + (loop ? " (loop)" : string.Empty) + " on " + name);
+            Host.Print("[sound] " + what + " " + (clip == null ? "(no clip)" : clip.name) + (loop ? " (loop)" : string.Empty) + " on " + name
+                + (AudioListener.volume == 0 ? " (muted)" : string.Empty));
         }
     }
 }

@@ -120,7 +120,7 @@ namespace UnityEngine
 
         static bool IsRepaint { get { return Event.current != null && Event.current.type == EventType.Repaint; } }
 
-        internal static string Quote(string text) { return "\"" + text + "\""; }
+        internal static string Quote(string text) { return "\"" + (text ?? string.Empty).Replace("\n", "\\n") + "\""; }
 
         static string Name(Texture image) { return image == null ? "(none)" : image.name; }
 

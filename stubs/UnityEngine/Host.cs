@@ -54,6 +54,7 @@ namespace UnityEngine
             pendingLoad = -1;
             pendingOperation = null;
             loadedLevel = -1;
+            AudioListener.volume = 1f;
             Logs.Clear();
             Exceptions.Clear();
             DrawList = new List<string>();
