@@ -12,5 +12,7 @@ public static class Scenes
         Host.RegisterScene("Menu", MenuScene.Build);
         StoryScene.Register();
         Host.RegisterScene("Story", StoryScene.Build);
+        TestScene.Register();
+        Host.RegisterScene("TestScene", TestScene.Build);
     }
 }

@@ -5,12 +5,15 @@ using UnityEngine;
 
 static class TestScene
 {
-    public static void Build()
+    public static void Register()
     {
         TrackPrefabs.Register();
         Resources.Register("GUISkin48", new GUISkin());
         Resources.Register("GUISkin64", new GUISkin());
+    }
 
+    public static void Build()
+    {
         var follower = new GameObject("GraphFollower");
         follower.AddComponent<GraphFollower>();
         follower.AddComponent<JetpackController>();
