@@ -184,13 +184,13 @@ static class TrackPrefabs
         return gem;
     }
 
-    /// <summary>A line of five diamonds one unit apart ahead, starting at x and going dx sideways each; twin mirrors it.</summary>
+    /// <summary>A line of three diamonds one unit apart ahead, starting at x and going dx sideways each; twin mirrors it.</summary>
     static GameObject Diamonds(string name, float x, float dx, bool twin)
     {
         var decor = Decor(name);
         decor.AddComponent<GroupDiamond>();
         decor.AddComponent<DiamondParent>();
-        for (int i = 0; i < 5; i++)
+        for (int i = 0; i < 3; i++)
         {
             Gem(decor, "Diamond", new Vector3(x + dx * i, 0, -i));
             if (twin) Gem(decor, "Diamond", new Vector3(-x - dx * i, 0, -i));
