@@ -93,12 +93,9 @@ public class StoryTest : MonoBehaviour
 				storyState = State.End;
 			}
 			
-			if (storyState != State.End)
-			{
-				// Only reset while still playing, so End keeps activeFrame past 3 until Update
-				// sets it to -1.
-				activeFrame = 0;
-			}
+			// Back to the first panel while still playing; at the end no panel is active, as
+			// OnGUI draws one more time before Update reaches End.
+			activeFrame = storyState != State.End ? 0 : -1;
 			
 		}
 		
