@@ -199,23 +199,36 @@ namespace UnityEngine
 
     public struct Matrix4x4
     {
-        // Row-major: m[row * 4 + column].
-        internal float[] m;
+        // Rows 0 to 2 of an affine matrix; the last row is 0 0 0 1.
+        float m00, m01, m02, m03, m10, m11, m12, m13, m20, m21, m22, m23;
 
         internal static Matrix4x4 identity
         {
-            get
-            {
-                var r = new Matrix4x4 { m = new float[16] };
-                r.m[0] = r.m[5] = r.m[10] = r.m[15] = 1;
-                return r;
-            }
+            get { return new Matrix4x4 { m00 = 1, m11 = 1, m22 = 1 }; }
         }
 
         internal float this[int row, int column]
         {
-            get { return (m ?? identity.m)[row * 4 + column]; }
-            set { if (m == null) m = identity.m; m[row * 4 + column] = value; }
+            get
+            {
+                switch (row * 4 + column)
+                {
+                    case 0: return m00; case 1: return m01; case 2: return m02; case 3: return m03;
+                    case 4: return m10; case 5: return m11; case 6: return m12; case 7: return m13;
+                    case 8: return m20; case 9: return m21; case 10: return m22; case 11: return m23;
+                    case 15: return 1;
+                    default: return 0;
+                }
+            }
+            set
+            {
+                switch (row * 4 + column)
+                {
+                    case 0: m00 = value; break; case 1: m01 = value; break; case 2: m02 = value; break; case 3: m03 = value; break;
+                    case 4: m10 = value; break; case 5: m11 = value; break; case 6: m12 = value; break; case 7: m13 = value; break;
+                    case 8: m20 = value; break; case 9: m21 = value; break; case 10: m22 = value; break; case 11: m23 = value; break;
+                }
+            }
         }
 
         internal static Matrix4x4 TRS(Vector3 t, Quaternion q, Vector3 s)
@@ -239,13 +252,9 @@ namespace UnityEngine
         public static Matrix4x4 operator *(Matrix4x4 a, Matrix4x4 b)
         {
             var r = identity;
-            for (int i = 0; i < 4; i++)
+            for (int i = 0; i < 3; i++)
                 for (int j = 0; j < 4; j++)
-                {
-                    float sum = 0;
-                    for (int k = 0; k < 4; k++) sum += a[i, k] * b[k, j];
-                    r[i, j] = sum;
-                }
+                    r[i, j] = a[i, 0] * b[0, j] + a[i, 1] * b[1, j] + a[i, 2] * b[2, j] + (j == 3 ? a[i, 3] : 0);
             return r;
         }
 

@@ -116,22 +116,60 @@ namespace UnityEngine
                 body.position += body.velocity * dt;
             }
 
-            var colliders = Host.SceneComponents<Collider>().ToList();
+            var shapes = Host.SceneComponents<Collider>().Select(c => new Shape(c)).ToList();
             var now = new HashSet<(Collider, Collider)>();
-            foreach (var a in colliders.Where(c => c.attachedRigidbody != null))
-                foreach (var b in colliders)
+            foreach (var a in shapes.Where(x => x.body != null))
+                foreach (var b in shapes)
                 {
-                    if (a == b || !(a.isTrigger || b.isTrigger)) continue;
-                    if (b.attachedRigidbody == a.attachedRigidbody) continue;
-                    var pair = a.instanceId < b.instanceId ? (a, b) : (b, a);
-                    if (now.Contains(pair) || !Overlap(a, b)) continue;
-                    now.Add(pair);
+                    if (a == b || !(a.collider.isTrigger || b.collider.isTrigger) || b.body == a.body) continue;
+                    var pair = a.collider.instanceId < b.collider.instanceId ? (a.collider, b.collider) : (b.collider, a.collider);
+                    if (!now.Contains(pair) && a.Overlaps(b)) now.Add(pair);
                 }
             foreach (var pair in now.Where(p => !touching.Contains(p)).ToList())
                 Send(pair, m => m.OnTriggerEnter);
             foreach (var pair in touching.Where(p => !now.Contains(p) && p.Item1 != null && p.Item2 != null).ToList())
                 Send(pair, m => m.OnTriggerExit);
             touching = now;
+        }
+
+        /// <summary>A collider's world shape, worked out once a step.</summary>
+        sealed class Shape
+        {
+            public readonly Collider collider;
+            public readonly Rigidbody body;
+            readonly bool box;
+            readonly Vector3 min, max, center;
+            readonly float radius;
+
+            public Shape(Collider c)
+            {
+                collider = c;
+                body = c.attachedRigidbody;
+                box = c.IsBox;
+                if (box) c.WorldBox(out min, out max);
+                else
+                {
+                    center = c.WorldCenter;
+                    radius = c.WorldRadius;
+                    var r = new Vector3(radius, radius, radius);
+                    min = center - r;
+                    max = center + r;
+                }
+            }
+
+            public bool Overlaps(Shape o)
+            {
+                if (min.x > o.max.x || max.x < o.min.x || min.y > o.max.y || max.y < o.min.y || min.z > o.max.z || max.z < o.min.z) return false;
+                if (box && o.box) return true;
+                if (box || o.box)
+                {
+                    Shape b = box ? this : o, sphere = box ? o : this;
+                    Vector3 c = sphere.center;
+                    Vector3 closest = new Vector3(Mathf.Clamp(c.x, b.min.x, b.max.x), Mathf.Clamp(c.y, b.min.y, b.max.y), Mathf.Clamp(c.z, b.min.z, b.max.z));
+                    return (c - closest).magnitude <= sphere.radius;
+                }
+                return (center - o.center).magnitude <= radius + o.radius;
+            }
         }
 
         static void Send((Collider, Collider) pair, Func<Host.Messages, System.Reflection.MethodInfo> message)
@@ -146,25 +184,6 @@ namespace UnityEngine
             Host.SendToObject(self.go, message, other);
             var body = self.attachedRigidbody;
             if (body != null && body.go != self.go && self != null && other != null) Host.SendToObject(body.go, message, other);
-        }
-
-        static bool Overlap(Collider a, Collider b)
-        {
-            if (a.IsBox && b.IsBox)
-            {
-                a.WorldBox(out var amin, out var amax);
-                b.WorldBox(out var bmin, out var bmax);
-                return amin.x <= bmax.x && amax.x >= bmin.x && amin.y <= bmax.y && amax.y >= bmin.y && amin.z <= bmax.z && amax.z >= bmin.z;
-            }
-            if (a.IsBox || b.IsBox)
-            {
-                Collider box = a.IsBox ? a : b, sphere = a.IsBox ? b : a;
-                box.WorldBox(out var min, out var max);
-                Vector3 c = sphere.WorldCenter;
-                Vector3 closest = new Vector3(Mathf.Clamp(c.x, min.x, max.x), Mathf.Clamp(c.y, min.y, max.y), Mathf.Clamp(c.z, min.z, max.z));
-                return (c - closest).magnitude <= sphere.WorldRadius;
-            }
-            return (a.WorldCenter - b.WorldCenter).magnitude <= a.WorldRadius + b.WorldRadius;
         }
     }
 }

@@ -10,6 +10,9 @@ static class TestScene
         TrackPrefabs.Register();
         Resources.Register("GUISkin48", new GUISkin());
         Resources.Register("GUISkin64", new GUISkin());
+        foreach (string sound in new[] { "music_final", "music_game_over", "can_jet", "can_yaralan1", "can_yaralan2", "can_yaralan3",
+            "roket_carp_tas1", "roket_carp_tah1", "roket_carp_met1", "elmas_halka_parla", "boost" })
+            Resources.Register(sound, new AudioClip(sound));
     }
 
     public static void Build()
@@ -46,7 +49,6 @@ static class TestScene
         var camera = Child(follower, "Main Camera", new Vector3(0, 1.5f, -5));
         camera.AddComponent<Camera>();
         camera.AddComponent<CameraShaker>();
-        camera.AddComponent<CameraFader>();
 
         var system = new GameObject("GameSystem");
         system.AddComponent<InitilizeGame>();
@@ -61,7 +63,9 @@ static class TestScene
             hud.superCanFaces[i] = new Texture2D("supercan_face_" + i, 120, 120);
 
         new GameObject("Sound Manager").AddComponent<SoundController>();
-        new GameObject("Music").AddComponent<AudioSource>().playOnAwake = false;
+        var music = new GameObject("Music").AddComponent<AudioSource>();
+        music.clip = new AudioClip("music_title");
+        music.playOnAwake = false;
 
         var turnGUI = new GameObject("TurnGUI");
         turnGUI.AddComponent<LeftTurnGUI>();
