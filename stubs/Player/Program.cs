@@ -116,9 +116,10 @@ class InputScript
                 At(first, () => { foreach (char c in what) Input.TypeCharacter(c); });
                 break;
             case "tilt":
-                float x = float.Parse(what, CultureInfo.InvariantCulture);
-                At(first, () => Input.SetAcceleration(new Vector3(x, 0, -1)));
-                At(last, () => Input.SetAcceleration(Vector3.zero));
+                // Held in landscape, a device tilted to steer reads the tilt on its y axis, gravity on the rest.
+                float y = float.Parse(what, CultureInfo.InvariantCulture);
+                At(first, () => Input.SetAcceleration(new Vector3(0, y, -(float)Math.Sqrt(Math.Max(0, 1 - y * y)))));
+                At(last, () => Input.SetAcceleration(new Vector3(0, 0, -1)));
                 break;
             default:
                 throw new FormatException("unknown option --" + kind);

@@ -23,7 +23,8 @@ static class TestScene
         follower.AddComponent<SphereCollider>().radius = 0.1f;
         follower.AddComponent<Rigidbody>().isKinematic = true;
 
-        var runner = Child(follower, "SuperCan", Vector3.zero);
+        // The runner flies 0.4 below the track's points: the diamonds' height, and the low pass of the tunnel's jumps.
+        var runner = Child(follower, "SuperCan", new Vector3(0, -0.4f, 0));
         var character = runner.AddComponent<CharacterNode>();
         character.moveAnimation = new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 0.1f));
         runner.AddComponent<SphereCollider>().radius = 0.3f;

@@ -25,7 +25,9 @@ static class TrackPrefabs
             Resources.Register(gate, () => Node<GraphGateNode>(gate, false, true, false));
         }
 
-        Resources.Register("EngelPrefab", () => Engel("EngelPrefab", 0f, 2f));
+        Resources.Register("EngelPrefab", JumpGroup);
+        Resources.Register("EngelAlt", () => JumpObstacle("EngelAlt", -0.95f));
+        Resources.Register("EngelUst", () => JumpObstacle("EngelUst", 0.55f));
         Resources.Register("CanyonBlockLeftPass", () => Engel("CanyonBlockLeftPass", -0.6f, 1.2f));
         Resources.Register("CanyonBlockRightPass", () => Engel("CanyonBlockRightPass", 0.6f, 1.2f));
         Resources.Register("CanyonBlockLeftSide", () => Engel("CanyonBlockLeftSide", 0.7f, 1f));
@@ -152,6 +154,36 @@ static class TrackPrefabs
         decor.AddComponent<Engel>();
         Trigger(decor, new Vector3(width, 2, 0.5f)).center = new Vector3(x, 0.5f, 0);
         return decor;
+    }
+
+    /// <summary>
+    /// The tunnel's obstacle row (EngelMultiple): passing InputStart shows an up or down arrow per
+    /// obstacle, InputEnd closes the answers, JumpStart lays the runner's heights over the row.
+    /// Each part's z is negated, as the decor is turned round; EngelMultiple adds the obstacles
+    /// 4 units apart past InputEnd.
+    /// </summary>
+    static GameObject JumpGroup()
+    {
+        var group = new GameObject("EngelPrefab");
+        group.transform.localScale = new Vector3(0.1f, 0.1f, 0.1f);
+        group.AddComponent<EngelMultiple>();
+        Trigger(Child(group, "InputStart", Vector3.zero), new Vector3(6, 6, 0.5f)).gameObject.AddComponent<InputStart>();
+        Trigger(Child(group, "InputEnd", new Vector3(0, 0, -10)), new Vector3(6, 6, 0.5f)).gameObject.AddComponent<InputEnd>();
+        Trigger(Child(group, "JumpStart", new Vector3(0, 0, -11)), new Vector3(6, 6, 0.5f)).gameObject.AddComponent<JumpStart>();
+        return group;
+    }
+
+    /// <summary>
+    /// A wooden bar across the tunnel 1 unit high at height y: the low one (EngelAlt) is passed
+    /// above at 0, the high one (EngelUst) below at the runner's -0.4.
+    /// </summary>
+    static GameObject JumpObstacle(string name, float y)
+    {
+        var obstacle = new GameObject(name);
+        obstacle.AddComponent<DecorSignal>();
+        obstacle.AddComponent<Engel>().materialType = CrashMaterialType.Wood;
+        Trigger(obstacle, new Vector3(4, 1, 0.5f)).center = new Vector3(0, y, 0);
+        return obstacle;
     }
 
     /// <summary>A zombie at the side swinging into the track when the runner comes near.</summary>
