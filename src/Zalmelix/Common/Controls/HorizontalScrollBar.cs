@@ -35,5 +35,47 @@ namespace Zalmelix.Common.Controls
             : this(styleName, 5)
         {
         }
+
+        protected override void OnUpdate()
+        {
+            base.OnUpdate();
+
+            //Normalize the height to the button height, and positions the buttons properly.
+            this.Height = NegativeButton.Height;
+            NegativeButton.LeftTop = Vector2.zero;
+            PositiveButton.Top = 0;
+            PositiveButton.Left = this.Width - PositiveButton.Width;
+            this.backgroundRect = new Rect(NegativeButton.Width - 1, 0f, Width - (NegativeButton.Width + PositiveButton.Width) + 1, Height);
+
+            UpdateScrollThumb();
+        }
+
+        private void UpdateScrollThumb()
+        {
+            var scrollBarWidth = Width - NegativeButton.Width - PositiveButton.Width;
+            var thumbWidth = scrollBarWidth / (1.0f + Max - Min) * DefaultScrollDelta;
+
+            if (thumbWidth < MinThumbSize) thumbWidth = MinThumbSize;
+
+            ScrollThumb.Width = thumbWidth;
+            ScrollThumb.Top = 0f;
+
+            if (Max != Min)
+            {
+                ScrollThumb.Left = NegativeButton.Width + (scrollBarWidth - thumbWidth) * (Value - Min) / (Max - Min);
+            }
+            else
+            {
+                ScrollThumb.Left = 0f;
+            }
+        }
+
+        protected override void OnScrollThumbDrag(Vector2 delta)
+        {
+            var availableWidth = (Width - NegativeButton.Width - PositiveButton.Width);
+            var thumbWidth = this.ScrollThumb.Width;
+
+            this.Value = (ScrollThumb.Left + delta.x - NegativeButton.Width) * (Max - Min) / (availableWidth - thumbWidth) + Min;
+        }
     }
 }

@@ -60,7 +60,7 @@ namespace Zalmelix.Common.Controls
         public sealed class ListBoxTextItem : ListBoxItem
         {
             private object internalObject;
-            public ListBoxTextItem(ListBox owner, Object internalObj)
+            public ListBoxTextItem(ListBox owner, object internalObj)
                 : base(owner)
             {
                 this.internalObject = internalObj;

@@ -1,0 +1,90 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Zalmelix.Core.Controls
+{
+    /// <summary>
+    /// A control built from indexed layout containers that Layout arranges inside its bounds. The
+    /// containers are only parts of the control: a press on a bare container is a press on the
+    /// control, and they are drawn in the control's own GUI group.
+    /// </summary>
+    public abstract class LayoutControl : ControlBase
+    {
+        protected Dictionary<int, Container> containers = new Dictionary<int, Container>();
+
+        /// <summary>
+        /// The container that takes the children added without an index (AddChild or Parent);
+        /// without such a container they become children of the control itself.
+        /// </summary>
+        protected int clientPart = 0;
+
+        protected LayoutControl(string styleName)
+            : base(styleName)
+        { }
+
+        protected void AddLayoutContainer(Container container, int index)
+        {
+            containers[index] = container;
+            base.AddChild(container);
+            container.Size = Size;
+        }
+
+        protected void AddChild(ControlBase child, int containerIndex)
+        {
+            containers[containerIndex].AddChild(child);
+        }
+
+        public override void AddChild(ControlBase child)
+        {
+            Container client;
+            if (containers.TryGetValue(clientPart, out client))
+                client.AddChild(child);
+            else
+                base.AddChild(child);
+        }
+
+        /// <summary>
+        /// Arranges the containers; it runs before every draw, after a resize has stretched every
+        /// container to the whole control.
+        /// </summary>
+        protected virtual void Layout()
+        {
+        }
+
+        /// <summary>
+        /// The rectangle from the client container's zero point over all its visible children.
+        /// </summary>
+        protected ControlRect GetMaxBounds()
+        {
+            return containers[clientPart].GetChildrenBounds(true).Union(ControlRect.Zero);
+        }
+
+        public override void OnSizeChanged()
+        {
+            foreach (Container container in containers.Values)
+                container.Size = Size;
+            base.OnSizeChanged();
+        }
+
+        protected override void OnUpdate()
+        {
+            Layout();
+            base.OnUpdate();
+        }
+
+        public override void Invalidate()
+        {
+            Layout();
+            base.Invalidate();
+        }
+
+        public override ControlBase GetControlAtPos(Vector2 point)
+        {
+            ControlBase control = base.GetControlAtPos(point);
+            Container container = control as Container;
+            if (container != null && containers.ContainsValue(container))
+                return this;
+            return control;
+        }
+    }
+}
