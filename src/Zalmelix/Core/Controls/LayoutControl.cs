@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 namespace Zalmelix.Core.Controls
@@ -17,6 +18,11 @@ namespace Zalmelix.Core.Controls
         /// without such a container they become children of the control itself.
         /// </summary>
         protected int clientPart = 0;
+
+        /// <summary>
+        /// The bounds of the control and of its containers and their contents before the last Layout.
+        /// </summary>
+        private List<ControlRect> laidOutState;
 
         protected LayoutControl(string styleName)
             : base(styleName)
@@ -44,8 +50,10 @@ namespace Zalmelix.Core.Controls
         }
 
         /// <summary>
-        /// Arranges the containers; it runs before every draw, after a resize has stretched every
-        /// container to the whole control.
+        /// Arranges the containers. It runs on a resize, after every container has been stretched to
+        /// the whole control, and on Invalidate; then before each draw while the bounds of the
+        /// control, of its containers or of their children differ from those before the last run,
+        /// so a layout that reads a size it sets itself settles in a few frames.
         /// </summary>
         protected virtual void Layout()
         {
@@ -63,13 +71,31 @@ namespace Zalmelix.Core.Controls
         {
             foreach (Container container in containers.Values)
                 container.Size = Size;
+            Layout();
             base.OnSizeChanged();
         }
 
         protected override void OnUpdate()
         {
-            Layout();
+            List<ControlRect> state = LayoutState();
+            if (laidOutState == null || !state.SequenceEqual(laidOutState))
+            {
+                laidOutState = state;
+                Layout();
+            }
             base.OnUpdate();
+        }
+
+        private List<ControlRect> LayoutState()
+        {
+            List<ControlRect> state = new List<ControlRect>();
+            state.Add(bounds);
+            foreach (Container container in containers.Values)
+            {
+                state.Add(new ControlRect(container.LeftTop, container.Size));
+                state.Add(container.GetChildrenBounds(false));
+            }
+            return state;
         }
 
         public override void Invalidate()
