@@ -7,7 +7,7 @@ namespace Zalmelix.Core.Controls
     /// <summary>
     /// A control built from indexed layout containers that Layout arranges inside its bounds. The
     /// containers are only parts of the control: a press on a bare container is a press on the
-    /// control, and they are drawn in the control's own GUI group.
+    /// control, and they are drawn in the same GUI group as the control.
     /// </summary>
     public abstract class LayoutControl : ControlBase
     {
