@@ -14,5 +14,6 @@ public static class Scenes
         Host.RegisterScene("Story", StoryScene.Build);
         TestScene.Register();
         Host.RegisterScene("TestScene", TestScene.Build);
+        Host.RegisterScene("ZalmelixExample", ZalmelixExample.Build);
     }
 }
