@@ -307,9 +307,11 @@ public class MainMenu : MonoBehaviour
 
 	/// <summary>
 	/// Pages are built in Awake so they exist before any Start or Update; the high-score list is
-	/// read once here and is not refreshed later.
+	/// read once here and is not refreshed later. GUIManager outlives the scene, so the pages of
+	/// an earlier visit to the menu are dropped first.
 	/// </summary>
 	void Awake() {
+		GUIManager.Instance.ResetStaticInstance();
 		CreateBackGround();
 		CreateMainPage();
 		CreateHowToPlayPage();

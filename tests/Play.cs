@@ -11,6 +11,8 @@ static class Play
     public static void Start(string scene)
     {
         Host.Reset();
+        // A first run: the stored table and settings are seeded again.
+        new PlayerPrefWrapper();
         Scenes.Register();
         Host.LoadScene(scene);
     }

@@ -8,6 +8,7 @@ public static class Scenes
     public static void Register()
     {
         Host.RegisterScene("FirmLogo", FirmLogoScene.Build);
+        Host.RegisterScene("MainMenu", MainMenuScene.Build);
         Host.RegisterScene("LoadingScreen", LoadingScreenScene.Build);
         Host.RegisterScene("Menu", MenuScene.Build);
         StoryScene.Register();
