@@ -8,11 +8,13 @@ public static class Scenes
     public static void Register()
     {
         Host.RegisterScene("FirmLogo", FirmLogoScene.Build);
+        Host.RegisterScene("MainMenu", MainMenuScene.Build);
         Host.RegisterScene("LoadingScreen", LoadingScreenScene.Build);
         Host.RegisterScene("Menu", MenuScene.Build);
         StoryScene.Register();
         Host.RegisterScene("Story", StoryScene.Build);
         TestScene.Register();
         Host.RegisterScene("TestScene", TestScene.Build);
+        Host.RegisterScene("ZalmelixExample", ZalmelixExample.Build);
     }
 }
