@@ -9,6 +9,7 @@ public class GameOver : MonoBehaviour {
         // Both turn buttons are switched off so no turn can be asked for after death.
         GameObject.Find("TurnGUI").GetComponent<LeftTurnGUI>().ObjectState = TurnGUI.State.notActive;
         GameObject.Find("TurnGUI").GetComponent<RightTurnGUI>().ObjectState = TurnGUI.State.notActive;
+        new GameObject("GameOver").AddComponent<GameOver>();
     }
 
     void Start ()
