@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class AnimationPauser : PausableMB
+public class AnimationPauser : PausableUpdateMB
 {
 	protected override void OnPause ()
 	{

@@ -274,7 +274,7 @@ public class GameSystem
         ActiveSpaceLife = UnityEngine.Random.Range(ActiveSpace.MinLifeTime, ActiveSpace.MaxLifeTime + 1);
     }
 
-    private static void TutorialInitilizeNameSpaces()
+    public static void TutorialInitilizeNameSpaces()
     {
         ActiveSpaceLife = 6;
     }

@@ -13,6 +13,13 @@ public class InitilizeGame : MonoBehaviour {
 		GameSystem.ActiveSpace = GameSystem.GraphNameSpaces[0];
 		GameSystem.startTime = Time.time;
 		GameSystem.ResetDiamondCount();
+		// A scene carrying the tutorial's controller runs the tutorial track.
+		if (FindObjectOfType(typeof(TutorialController)) != null)
+		{
+			AddTutorialDirectionGroups();
+			AddTutorialDecorationTemplates();
+			GameSystem.TutorialInitilizeNameSpaces();
+		}
 		
 		GraphNameSpace graphSpace = GameSystem.GraphNameSpaces[0];
 		// Each pass pools one node of six direction combinations, so about ExtentionMax + 1

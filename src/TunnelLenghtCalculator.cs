@@ -19,6 +19,7 @@ public class TunnelLenghtCalculator : MonoBehaviour
 			string log= name +"_"+point.name;
 			log+=" : LocalDistance = " + point.transform.localPosition.DistanceTo(graphNode.EnterPoint.transform.localPosition);
 			log+=" : WorldDistance = " + point.transform.position.DistanceTo(graphNode.EnterPoint.transform.position);
+			Debug.Log(log);
 		}
 	}
 	

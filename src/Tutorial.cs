@@ -96,6 +96,8 @@ public class TiltTutorial : MonoBehaviour
 		if (Time.time - changeImageTimer > 0.5f)
 		{
 			imageState = (imageState+1)%4;
+			// The poses in turn: no tilt, left, no tilt, right.
+			tiltState = imageState == 1 ? State.LeftTilt : imageState == 3 ? State.RightTilt : State.NoTilt;
 			changeImageTimer = Time.time;
 		}
 
@@ -301,10 +303,9 @@ public class Tutorial : MonoBehaviour
 				storyState = State.End;
 			}
 			
-			if (storyState != State.End)
-			{
-				activeFrame = 0;
-			}
+			// Back to the first panel while still playing; at the end no panel is active, as
+			// OnGUI draws one more time before Update reaches End.
+			activeFrame = storyState != State.End ? 0 : -1;
 			
 		}
 		

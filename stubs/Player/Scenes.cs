@@ -15,5 +15,8 @@ public static class Scenes
         TestScene.Register();
         Host.RegisterScene("TestScene", TestScene.Build);
         Host.RegisterScene("ZalmelixExample", ZalmelixExample.Build);
+        TutorialScene.Register();
+        Host.RegisterScene("Tutorial", TutorialScene.Build);
+        Host.RegisterScene("TutorialPanels", TutorialScene.BuildPanels);
     }
 }

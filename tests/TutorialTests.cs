@@ -1,0 +1,140 @@
+using System;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The tutorial (its panels, its run on the tutorial track with the tilt and turn hints, its
+/// controller on the touch helper, the jump path test) and the small tools the scenes carry.
+/// </summary>
+public class TutorialTests : IDisposable
+{
+    /// <summary>
+    /// GameSystem loads the GL line material once, when it is first used: the material is there
+    /// from the start, as in the player (some tests use GameSystem before loading a scene).
+    /// </summary>
+    [ModuleInitializer]
+    internal static void LoadLineMaterial()
+    {
+        Resources.Register("LineMaterialGL", new Material("LineMaterialGL"));
+        RuntimeHelpers.RunClassConstructor(typeof(GameSystem).TypeHandle);
+    }
+
+    public void Dispose()
+    {
+        GraphNameSpace.DirectionGroupCache.Clear();
+        GraphMaker.PredefinedDecorationTemplates.Clear();
+    }
+
+    static string LastTexture(string prefix) { return Host.DrawList.Last(l => l.StartsWith(prefix)); }
+
+    static float X(string drawLine) { return float.Parse(drawLine.Split('(', ',')[1], System.Globalization.CultureInfo.InvariantCulture); }
+
+    static GraphNode Next(GraphExitPoint exit) { return exit.ContactedEnterPoint.Node; }
+
+    [Fact]
+    public void ThePanelsZoomInAndOutInTurnThenTheMainMenuLoads()
+    {
+        Play.Start("TutorialPanels");
+        Play.Frames(100);
+        Assert.StartsWith("Texture tutorial1 (132,80,713", LastTexture("Texture"));
+        Play.Frames(100);
+        Assert.StartsWith("Texture tutorial1 (132,80,36", LastTexture("Texture"));
+        Play.Frames(100);
+        Assert.StartsWith("Texture tutorial2 ", LastTexture("Texture"));
+        Play.Frames(700);
+        Assert.True(Play.Logged("MainMenu"));
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
+    public void EscapeEndsThePanelsEarly()
+    {
+        Play.Start("TutorialPanels");
+        Play.Frames(100);
+        Input.SetKey(KeyCode.Escape, true);
+        Play.Frames(1);
+        Input.SetKey(KeyCode.Escape, false);
+        Play.Frames(150);
+        Assert.True(Play.Logged("MainMenu"));
+        Assert.DoesNotContain(Host.DrawList, l => l.StartsWith("Texture tutorial2 (139"));
+    }
+
+    [Fact]
+    public void TheTutorialRunLaysTheTutorialTrack()
+    {
+        Play.Start("Tutorial");
+        Play.Frames(1);
+        var root = GraphFollower.Instance.CurrentTarget.GraphObject.Node;
+        var third = Next(Next(Next(root.ExitPointF).ExitPointF).ExitPointF);
+        Play.Frames(500);
+        var leftTurn = Next(third.ExitPointF);
+        Assert.Equal("GraphNodePrefabLNNCanyon", leftTurn.name.Replace("(Clone)", ""));
+        Assert.Empty(third.FindDecors<DecorSignal>());
+        Play.Frames(500);
+        var rightTurn = Next(Next(leftTurn.GetExitPoints()[0]).ExitPointF);
+        Assert.Equal("GraphNodePrefabNNRCanyon", rightTurn.name.Replace("(Clone)", ""));
+        Assert.True(rightTurn.IsNameSpaceChanger);
+    }
+
+    [Fact]
+    public void TheTiltHintCyclesItsPosesThenRemovesItselfPastTheFirstPieces()
+    {
+        Play.Start("Tutorial");
+        var poses = new System.Collections.Generic.List<string>();
+        Play.Frames(12);
+        for (int i = 0; i < 4; i++)
+        {
+            Play.Frames(25);
+            poses.Add(Host.DrawList.First(l => l.StartsWith("Label Tilt")).Split(' ')[1]);
+        }
+        Assert.Equal(new[] { "TiltL", "TiltN", "TiltR", "TiltN" }, poses);
+        Play.Frames(900);
+        Assert.Null(GameObject.Find("Tutorial").GetComponent<TiltTutorial>());
+        Assert.DoesNotContain(Host.DrawList, l => l.StartsWith("Label Tilt"));
+    }
+
+    [Fact]
+    public void TheTurnHintsHandSlidesTowardTheLitTurnButton()
+    {
+        Play.Start("Tutorial");
+        Play.Frames(1250);
+        Assert.Equal(TurnGUI.State.active, GameObject.Find("TurnGUI").GetComponent<LeftTurnGUI>().ObjectState);
+        float first = X(LastTexture("Label Hand"));
+        Play.Frames(10);
+        Assert.True(X(LastTexture("Label Hand")) < first && first < 412);
+    }
+
+    [Fact]
+    public void TheJumpPathTestMovesItsObjectAlongItsFivePoints()
+    {
+        Play.Start("Tutorial");
+        var test = GameObject.Find("JumpPathTest").transform;
+        // At speed 5 the follower carries it forward a unit every ten frames.
+        Play.Frames(49);
+        Assert.Equal(10f, test.position.y, 1);
+        Play.Frames(150);
+        Assert.Equal(40f, test.position.y, 1);
+        Play.Frames(201);
+        Assert.Equal(70f, test.position.y, 1);
+        Assert.Equal(40f, test.position.z, 0);
+    }
+
+    [Fact]
+    public void TheTutorialsControllerHasTheTouchHelperSortSwipesIntoTheDebugText()
+    {
+        Play.Start("Tutorial");
+        Play.Frames(2);
+        for (int i = 0; i <= 10; i++)
+        {
+            var phase = i == 0 ? TouchPhase.Began : i == 10 ? TouchPhase.Ended : TouchPhase.Moved;
+            Input.SetTouches(new Touch(0, new Vector2(600 - 20 * i, 300), phase));
+            Play.Frames(1);
+        }
+        Input.SetTouches();
+        Play.Frames(1);
+        Assert.NotNull(GraphFollower.Instance.GetComponent<SuperCanInputManager>());
+        Assert.StartsWith("\nINPUT_TAG_LEFT_TURN: ", GameObject.Find("Tutorial").GetComponent<TimedDebugTextManager>().Text);
+    }
+}
