@@ -137,4 +137,125 @@ public class TutorialTests : IDisposable
         Assert.NotNull(GraphFollower.Instance.GetComponent<SuperCanInputManager>());
         Assert.StartsWith("\nINPUT_TAG_LEFT_TURN: ", GameObject.Find("Tutorial").GetComponent<TimedDebugTextManager>().Text);
     }
+
+    static GameObject Trigger<T>(GameObject parent, string name, float z) where T : Component
+    {
+        var child = new GameObject(name);
+        child.transform.parent = parent.transform;
+        child.transform.localPosition = new Vector3(0, 0, z);
+        var box = child.AddComponent<BoxCollider>();
+        box.isTrigger = true;
+        box.size = new Vector3(4, 4, 0.5f);
+        child.AddComponent<T>();
+        return child;
+    }
+
+    [Fact]
+    public void AJumpSequencesStartLightsAnArrowPerObstacleAndItsEndFailsTheUnanswered()
+    {
+        Play.Start("Tutorial");
+        var sequence = new GameObject("Sequence");
+        sequence.transform.position = new Vector3(0, 0, 5);
+        for (int i = 1; i <= 2; i++)
+        {
+            var engel = new GameObject("Engel").AddComponent<Engel>();
+            engel.transform.parent = sequence.transform;
+            engel.ZOrder = 3 - i;
+            engel.IsAlt = i == 1;
+        }
+        Trigger<InputStart>(sequence, "InputStart", 0);
+        Trigger<InputEnd>(sequence, "InputEnd", 10);
+        var jumpGUI = GameObject.Find("JumpGUI").GetComponent<JumpGUIController>();
+
+        Play.Frames(60);
+        Assert.Equal(JumpGUIController.MovesState.active, jumpGUI.moveState);
+        // In ZOrder: the lower obstacle (ZOrder 1) takes the down arrow left of the centre.
+        Assert.Contains(Host.DrawList, l => l.StartsWith("Label arrowBlueDown (332,"));
+        Assert.Contains(Host.DrawList, l => l.StartsWith("Label arrowBlueUp (532,"));
+        Play.Frames(100);
+        Assert.Equal(JumpGUIController.MovesState.deactive, jumpGUI.moveState);
+        Assert.Equal(new[] { false, false }, jumpGUI.isTrueInput);
+    }
+
+    [Fact]
+    public void ThePostRendererDrawsEachLaneOnTheCamera()
+    {
+        Play.Start("TestScene");
+        GameObject.Find("Main Camera").AddComponent<PostRenderer>();
+        Play.Frames(1);
+        Assert.Equal(GameSystem.Lanes.Count, Host.DrawList.Count(l => l.StartsWith("GL LINES (")));
+    }
+
+    [Fact]
+    public void ShowFPSShowsTheFrameRate()
+    {
+        Play.Start("TutorialPanels");
+        new GameObject("FPS").AddComponent<ShowFPS>();
+        Play.Frames(2);
+        Assert.Contains("Label \"FPS: 50\" (170,300,200,200)", Host.DrawList);
+    }
+
+    [Fact]
+    public void TheAnimationPauserPausesItsAnimationWithTheGame()
+    {
+        Play.Start("TestScene");
+        var animation = new GameObject("Animated").AddComponent<Animation>();
+        animation.AddClip(new AnimationClip("idle", 1f, true));
+        animation.Play();
+        animation.gameObject.AddComponent<AnimationPauser>();
+        Play.Frames(1);
+        Input.SetKey(KeyCode.Escape, true);
+        Play.Frames(1);
+        Input.SetKey(KeyCode.Escape, false);
+        Play.Frames(1);
+        Assert.Equal(0f, animation["idle"].speed);
+    }
+
+    [Fact]
+    public void TheObjectDestroyerDestroysWhatIsQueuedOnItsNextUpdate()
+    {
+        Play.Start("TestScene");
+        new GameObject("ObjectDestroyer").AddComponent<ObjectDestroyer>();
+        ObjectDestroyer.AddObject(new GameObject("Doomed"));
+        Play.Frames(1);
+        Assert.Null(GameObject.Find("Doomed"));
+    }
+
+    [Fact]
+    public void TheHighlightEffectBrightensItsModelForFiveSecondsThenStops()
+    {
+        Play.Start("TestScene");
+        var model = new GameObject("Model");
+        model.AddComponent<MeshRenderer>();
+        var effect = model.AddComponent<HighlightEffect>();
+        effect.UnhighlightedColor = new Color(0.5f, 0.5f, 0.5f);
+        Play.Frames(50);
+        Assert.True(model.renderer.material.color.r > 0.6f);
+        Play.Frames(210);
+        Assert.Equal(0.5f, model.renderer.material.color.r);
+        Assert.False(effect.enabled);
+    }
+
+    [Fact]
+    public void TheTunnelLengthCalculatorLogsTheLengthToEachExit()
+    {
+        Play.Start("TestScene");
+        var tunnel = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("GraphNodePrefabNFNTunnel"));
+        tunnel.AddComponent<TunnelLenghtCalculator>();
+        Play.Frames(1);
+        Assert.True(Play.Logged("_ExitPointF : LocalDistance = 30 : WorldDistance = 30"));
+    }
+
+    [Fact]
+    public void MoveToFingerMovesItsObjectUnderThePressedFinger()
+    {
+        Play.Start("TutorialPanels");
+        new GameObject("Gestures").AddComponent<MouseGestures>();
+        var mover = new GameObject("Mover");
+        mover.transform.position = new Vector3(0, 0, 10);
+        mover.AddComponent<MoveToFinger>();
+        Play.Frames(1);
+        Play.Click(612, 200);
+        Assert.Equal(new Vector3(1, 1, 10), mover.transform.position);
+    }
 }
