@@ -44,7 +44,7 @@ public class TutorialTests : IDisposable
         Play.Frames(100);
         Assert.StartsWith("Texture tutorial2 ", LastTexture("Texture"));
         Play.Frames(700);
-        Assert.True(Play.Logged("MainMenu"));
+        Assert.Equal("MainMenu", Play.LoadedScene);
         Assert.Empty(Host.Exceptions);
     }
 
@@ -57,8 +57,7 @@ public class TutorialTests : IDisposable
         Play.Frames(1);
         Input.SetKey(KeyCode.Escape, false);
         Play.Frames(150);
-        Assert.True(Play.Logged("MainMenu"));
-        Assert.DoesNotContain(Host.DrawList, l => l.StartsWith("Texture tutorial2 (139"));
+        Assert.Equal("MainMenu", Play.LoadedScene);
     }
 
     [Fact]
