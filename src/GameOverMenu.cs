@@ -112,7 +112,7 @@ public class GameOverMenu : MonoBehaviour {
             hitType = (Texture2D)Resources.Load("game_over_1");
         }else if(crash == CrashMaterialType.Wood){
             hitType = (Texture2D)Resources.Load("game_over_2");
-        }else if(crash == CrashMaterialType.Rock){
+        }else if(crash == CrashMaterialType.Rock || crash == CrashMaterialType.Metal){
             hitType = (Texture2D)Resources.Load("game_over_2");
         }
         // Fades the camera overlay back to full while the panel is drawn over it.
@@ -125,8 +125,7 @@ public class GameOverMenu : MonoBehaviour {
         // Scales everything by the width ratio to the 1024-pixel design width, pivoting on screen
         // centre, so the offsets below are in design pixels.
         GUIUtility.ScaleAroundPivot(new Vector2(Screen.width/defaultWidth,Screen.width/defaultWidth),new Vector2(Screen.width/2,Screen.height/2));
-        // Draws only after FadeOutCamera has loaded hitType; a crash type other than the three
-        // handled leaves it unset for this draw.
+        // Draws only after FadeOutCamera has loaded hitType.
         GUI.DrawTexture(new Rect(centerX-hitType.width/2f, centerY-hitType.height/2f, hitType.width, hitType.height), hitType);
         // pos.y runs from -500 to 0, so the panel and its stats drop in from above; the buttons
         // use pos.x instead and slide in from the sides.

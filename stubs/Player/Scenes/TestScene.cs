@@ -8,6 +8,7 @@ static class TestScene
     public static void Register()
     {
         TrackPrefabs.Register();
+        GameMenusArt.Register();
         Resources.Register("GUISkin48", new GUISkin());
         Resources.Register("GUISkin64", new GUISkin());
         foreach (string sound in new[] { "music_final", "music_game_over", "can_jet", "can_yaralan1", "can_yaralan2", "can_yaralan3",
