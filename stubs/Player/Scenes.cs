@@ -8,6 +8,7 @@ public static class Scenes
     public static void Register()
     {
         Host.RegisterScene("FirmLogo", FirmLogoScene.Build);
+        Host.RegisterScene("MainMenu", MainMenuScene.Build);
         Host.RegisterScene("LoadingScreen", LoadingScreenScene.Build);
         Host.RegisterScene("Menu", MenuScene.Build);
         StoryScene.Register();
@@ -15,5 +16,8 @@ public static class Scenes
         TestScene.Register();
         Host.RegisterScene("TestScene", TestScene.Build);
         Host.RegisterScene("ZalmelixExample", ZalmelixExample.Build);
+        TutorialScene.Register();
+        Host.RegisterScene("Tutorial", TutorialScene.Build);
+        Host.RegisterScene("TutorialPanels", TutorialScene.BuildPanels);
     }
 }
