@@ -132,17 +132,15 @@ public class InGameMenuTests
         Play.Frames(30);
         Play.Click(600, 530);
 
-        Assert.Contains(Host.Logs, l => l.Contains("MainMenu"));
+        Assert.Equal("MainMenu", Play.LoadedScene);
     }
 
     [Fact]
-    public void AfterACrashThePanelDropsInTheScoreCountsUpAndABetterOneEntersTheHighScores()
+    public void AfterACrashThePanelDropsInTheScoreCountsUpAndRestartBeginsAFreshRun()
     {
         Play.Start("TestScene");
-        HighScores(5, 4, 3, 2, 1);
         RunUntilTheCrash();
         int score = (int)Distance;
-        Assert.Equal(new[] { score, 5, 4, 3, 2 }, StoredHighScores());
 
         Play.Frames(180); // the drop starts 3 s after the crash and takes 2 s
         Assert.True(Drawn("Texture game_over_2"));
@@ -162,14 +160,21 @@ public class InGameMenuTests
     }
 
     [Fact]
-    public void QuitOnTheGameOverPanelLoadsMainMenu()
+    public void ABetterScoreReplacesTheLowestAndQuitLoadsMainMenuWhoseScoreboardShowsIt()
     {
         Play.Start("TestScene");
+        HighScores(5, 4, 3, 2, 1);
         RunUntilTheCrash();
+        int score = (int)Distance;
+        Assert.Equal(new[] { score, 5, 4, 3, 2 }, StoredHighScores());
         Play.Frames(350);
         Play.Click(900, 420);
+        Play.Frames(2);
+        Assert.Equal("MainMenu", Play.LoadedScene);
 
-        Assert.Contains(Host.Logs, l => l.Contains("MainMenu"));
+        Play.Click(500, 380);
+        Assert.Contains(Host.DrawList, l => l.StartsWith("Style \"1. " + score.ToString("00000") + "\""));
+        Assert.Contains(Host.DrawList, l => l.StartsWith("Style \"5. 00002\""));
     }
 
     [Fact]
