@@ -1,5 +1,6 @@
 // Runs the game's scenes under the engine stand-in for the tests, as the host program does.
 using System.Linq;
+using System.Runtime.CompilerServices;
 using UnityEngine;
 using Xunit;
 
@@ -7,6 +8,17 @@ using Xunit;
 
 static class Play
 {
+    /// <summary>
+    /// GameSystem loads the GL line material once, when it is first used: the material is there
+    /// from the start, as in the player (some tests use GameSystem before loading a scene).
+    /// </summary>
+    [ModuleInitializer]
+    internal static void LoadLineMaterial()
+    {
+        Resources.Register("LineMaterialGL", new Material("LineMaterialGL"));
+        RuntimeHelpers.RunClassConstructor(typeof(GameSystem).TypeHandle);
+    }
+
     /// <summary>Empties the engine, registers the host's scenes and loads one.</summary>
     public static void Start(string scene)
     {

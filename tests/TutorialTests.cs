@@ -10,17 +10,6 @@ using Xunit;
 /// </summary>
 public class TutorialTests : IDisposable
 {
-    /// <summary>
-    /// GameSystem loads the GL line material once, when it is first used: the material is there
-    /// from the start, as in the player (some tests use GameSystem before loading a scene).
-    /// </summary>
-    [ModuleInitializer]
-    internal static void LoadLineMaterial()
-    {
-        Resources.Register("LineMaterialGL", new Material("LineMaterialGL"));
-        RuntimeHelpers.RunClassConstructor(typeof(GameSystem).TypeHandle);
-    }
-
     public void Dispose()
     {
         GraphNameSpace.DirectionGroupCache.Clear();
@@ -134,7 +123,7 @@ public class TutorialTests : IDisposable
         Input.SetTouches();
         Play.Frames(1);
         Assert.NotNull(GraphFollower.Instance.GetComponent<SuperCanInputManager>());
-        Assert.StartsWith("\nINPUT_TAG_LEFT_TURN: ", GameObject.Find("Tutorial").GetComponent<TimedDebugTextManager>().Text);
+        Assert.StartsWith("\nINPUT_TAG_LEFT_TURN: ", GameObject.Find("GameSystem").GetComponent<TimedDebugTextManager>().Text);
     }
 
     static GameObject Trigger<T>(GameObject parent, string name, float z) where T : Component
@@ -180,7 +169,6 @@ public class TutorialTests : IDisposable
     public void ThePostRendererDrawsEachLaneOnTheCamera()
     {
         Play.Start("TestScene");
-        GameObject.Find("Main Camera").AddComponent<PostRenderer>();
         Play.Frames(1);
         Assert.Equal(GameSystem.Lanes.Count, Host.DrawList.Count(l => l.StartsWith("GL LINES (")));
     }

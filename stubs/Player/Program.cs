@@ -9,7 +9,7 @@ using UnityEngine;
 static class Program
 {
     const string Usage = "usage: Player [scene] [--frames N] [--every N] [--prefs FILE] [--click x,y@F] [--drag x,y>x,y@F-G]\n"
-        + "  [--key Name@F] [--hold Name@F-G] [--type text@F] [--tilt x@F-G] [--swipe x,y>x,y@F-G]\n"
+        + "  [--key Name@F] [--hold Name@F-G] [--type text@F] [--tilt t@F-G] [--swipe x,y>x,y@F-G]\n"
         + "Positions are in screen pixels from the top left (1024 x 600); F and G are frame numbers (50 a second).";
 
     static int Main(string[] args)

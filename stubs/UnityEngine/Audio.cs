@@ -32,7 +32,14 @@ namespace UnityEngine
         /// <summary>Whether it plays: from Play until Pause or Stop.</summary>
         public bool isPlaying { get; private set; }
 
-        public void Play() { Note("play"); isPlaying = true; }
+        /// <summary>Without a clip nothing plays.</summary>
+        public void Play()
+        {
+            if (clip == null) return;
+            Note("play");
+            isPlaying = true;
+        }
+
         public void Pause() { Note("pause"); isPlaying = false; }
         public void Stop() { Note("stop"); isPlaying = false; }
 

@@ -11,6 +11,7 @@ static class TestScene
         GameMenusArt.Register();
         Resources.Register("GUISkin48", new GUISkin());
         Resources.Register("GUISkin64", new GUISkin());
+        Resources.Register("LineMaterialGL", new Material("LineMaterialGL"));
         foreach (string sound in new[] { "music_final", "music_game_over", "can_jet", "can_yaralan1", "can_yaralan2", "can_yaralan3",
             "roket_carp_tas1", "roket_carp_tah1", "roket_carp_met1", "elmas_halka_parla", "boost" })
             Resources.Register(sound, new AudioClip(sound));
@@ -51,11 +52,15 @@ static class TestScene
         var camera = Child(follower, "Main Camera", new Vector3(0, 1.5f, -5));
         camera.AddComponent<Camera>();
         camera.AddComponent<CameraShaker>();
+        camera.AddComponent<PostRenderer>();
 
         var system = new GameObject("GameSystem");
         system.AddComponent<InitilizeGame>();
         system.AddComponent<InGameMenu>();
-        system.AddComponent<GameOverMenu>();
+        // The game-over panel starts above the screen and its buttons beside it, as its tweens begin.
+        system.AddComponent<GameOverMenu>().objectPosition = new Vector2(-200, -500);
+        system.AddComponent<ObjectDestroyer>();
+        system.AddComponent<TimedDebugTextManager>();
         var hud = system.AddComponent<CharacterHUD>();
         hud.skin = new GUISkin();
         hud.energyPanel = new Texture2D("energy_panel", 320, 120);
@@ -65,9 +70,8 @@ static class TestScene
             hud.superCanFaces[i] = new Texture2D("supercan_face_" + i, 120, 120);
 
         new GameObject("Sound Manager").AddComponent<SoundController>();
-        var music = new GameObject("Music").AddComponent<AudioSource>();
-        music.clip = new AudioClip("music_title");
-        music.playOnAwake = false;
+        // The game's music comes from the sound manager; the title music's object has no clip here.
+        new GameObject("Music").AddComponent<AudioSource>().playOnAwake = false;
 
         var turnGUI = new GameObject("TurnGUI");
         turnGUI.AddComponent<LeftTurnGUI>();

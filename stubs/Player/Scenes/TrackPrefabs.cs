@@ -117,6 +117,7 @@ static class TrackPrefabs
         decorRoot.transform.localEulerAngles = new Vector3(0, 180, 0);
         decorRoot.transform.localScale = new Vector3(10, 10, 10);
         decorRoot.AddComponent<GraphDecorRoot>();
+        if (name.EndsWith("Tunnel")) node.AddComponent<TunnelLenghtCalculator>();
         return node;
     }
 

@@ -19,7 +19,6 @@ static class TutorialScene
         tutorial.AddComponent<TutorialController>();
         tutorial.AddComponent<TiltTutorial>();
         tutorial.AddComponent<TurnTutorial>();
-        tutorial.AddComponent<TimedDebugTextManager>();
 
         var jumpPathTest = new GameObject("JumpPathTest");
         jumpPathTest.transform.parent = GameObject.Find("GraphFollower").transform;
