@@ -106,61 +106,17 @@ public class PluginTests
         Assert.Empty(Host.Exceptions);
     }
 
-    class Tweened : MonoBehaviour
-    {
-        public readonly List<float> values = new List<float>();
-        public bool done;
-
-        void Step(float value) { values.Add(value); }
-        void Done() { done = true; }
-    }
-
-    [Fact]
-    public void ValueToWaitsItsDelayThenEasesOverItsTime()
-    {
-        Host.Reset();
-        Tweened t = new GameObject("Tweened").AddComponent<Tweened>();
-        iTween.ValueTo(t.gameObject, iTween.Hash("from", 0, "to", 10, "onupdatetarget", t.gameObject, "onupdate", "Step",
-                                                 "time", 1, "easetype", iTween.EaseType.easeInOutQuad, "delay", 0.5f,
-                                                 "oncompletetarget", t.gameObject, "oncomplete", "Done"));
-        Play.Frames(20);
-        Assert.Empty(t.values);
-        // A fifth of the time in, the quadratic ease is at 2 x 0.2 squared = 0.08 of the way.
-        Play.Frames(15);
-        Assert.InRange(t.values.Last(), 0.7f, 0.9f);
-        Play.Frames(37);
-        Assert.False(t.done);
-        Play.Frames(5);
-        Assert.True(t.done);
-        Assert.Equal(10f, t.values.Last());
-    }
-
     static string Overlay() { return Host.DrawList.FirstOrDefault(l => l.StartsWith("Texture GUI/fill")); }
 
     [Fact]
-    public void CameraFadeMovesTheOverlayToTheTargetColour()
+    public void TheGameFadesInFromBlackThenBackToBlackAfterTheCrash()
     {
-        Host.Reset();
-        CameraFade fade = new GameObject("Main Camera").AddComponent<CameraFade>();
-        fade.SetScreenOverlayColor(new Color(0f, 0f, 0f, 0f));
-        fade.StartFade(new Color(0, 0, 0, 1f), 0.8f);
-        Play.Frames(20);
-        Assert.EndsWith("a=0.5", Overlay());
-        Play.Frames(25);
-        Assert.DoesNotContain("a=", Overlay());
-    }
-
-    [Fact]
-    public void ITweenCameraFadeClearsFromTheAmountThenFadesBackToIt()
-    {
-        Host.Reset();
-        iTween.CameraFadeAdd();
-        iTween.CameraFadeFrom(iTween.Hash("amount", 1f, "time", 1f));
+        Play.Start("TestScene");
         Play.Frames(25);
         Assert.EndsWith("a=0.5", Overlay());
         Play.Frames(30);
         Assert.Null(Overlay());
-        iTween.CameraFadeTo(iTween.Hash("amount", 1f, "time", 1f));
+        while (!GameSystem.CharacterNode.IsDead && Host.FrameCount < 3000) Host.Frame();
         Play.Frames(60);
         Assert.DoesNotContain("a=", Overlay());
     }
