@@ -8,8 +8,8 @@ using UnityEngine;
 
 static class Program
 {
-    const string Usage = "usage: Player [scene] [--frames N] [--every N] [--prefs FILE] [--click x,y@F] [--drag x,y>x,y@F-G]\n"
-        + "  [--key Name@F] [--hold Name@F-G] [--type text@F] [--tilt t@F-G] [--swipe x,y>x,y@F-G]\n"
+    const string Usage = "usage: Player [scene] [--frames N] [--every N] [--prefs FILE] [--click x,y@F] [--rclick x,y@F]\n"
+        + "  [--drag x,y>x,y@F-G] [--key Name@F] [--hold Name@F-G] [--type text@F] [--tilt t@F-G] [--swipe x,y>x,y@F-G]\n"
         + "Positions are in screen pixels from the top left (1024 x 600); F and G are frame numbers (50 a second).";
 
     static int Main(string[] args)
@@ -89,9 +89,11 @@ class InputScript
         switch (kind)
         {
             case "click":
+            case "rclick":
                 Vector2 p = Point(what);
-                At(first, () => { Input.SetMousePosition(p); Input.SetMouseButton(0, true); });
-                At(first + 1, () => Input.SetMouseButton(0, false));
+                int button = kind == "click" ? 0 : 1;
+                At(first, () => { Input.SetMousePosition(p); Input.SetMouseButton(button, true); });
+                At(first + 1, () => Input.SetMouseButton(button, false));
                 break;
             case "drag":
                 Move(what, first, last, (pos, f) =>
