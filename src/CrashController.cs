@@ -135,9 +135,9 @@ public class CrashController : Controller
 	protected override void OnUpdate(float deltaTime)
 	{
 		// The offset decays toward 0 at about ten times the frame time per frame. Steering returns
-		// to SubTransformController once it is under 0.1, which a -10 offset already is.
+		// to SubTransformController once it is within 0.1 of 0, on either side.
 		crashPosition=Mathf.Lerp(crashPosition, 0, Time.deltaTime * 10);
-		if(crashPosition < 0.1f)
+		if(Mathf.Abs(crashPosition) < 0.1f)
 		{
 			GameSystem.CharacterNode.ActiveController = GameSystem.CharacterNode.SubTransformController;				
 		}

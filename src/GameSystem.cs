@@ -168,9 +168,8 @@ public class GameSystem
         Lanes.Add(new Lane(101, 0.0075f));
         Lanes.Add(new Lane(100, 0f));
 
-        // This entry reuses DecorId 16, also used by "ot", and GetDecorById returns the first
-        // match, so id 16 always resolves here.
-        Decors.Add(new Decor(16, "EngelPrefab", 0f, 0.002f, 0.3f, 1000f, new int[] { 101 }, 100f, -100f, -100f, true, new string[] { "Tunnel" }));
+        // Id 0, as its index, so that GetDecorById finds "ot" by its 16.
+        Decors.Add(new Decor(0, "EngelPrefab", 0f, 0.002f, 0.3f, 1000f, new int[] { 101 }, 100f, -100f, -100f, true, new string[] { "Tunnel" }));
         Decors[0].SuccessConstraints = MakeNoDecorAfterDistance(1000f);
 
         Decors.Add(new Decor(1, "CanyonBlockLeftPass", -0.1125f, -0.05f, 0.3f, 2.5f, new int[] { 117 }, 40f, -30f, 5f, true, new string[] { "Canyon" }));

@@ -118,10 +118,10 @@ public class GraphExitPoint : GraphContactPoint
             if (ContactedPoint != null)
             {
                 ContactedPoint.Node.transform.rotation = transform.rotation;
-                // Moves the node so its enter point sits on this exit's position, assuming the
-                // node has no scale or local rotation.
+                // Moves the node so its enter point, as the turned node now holds it, sits on this
+                // exit's position.
                 ContactedPoint.Node.transform.position = transform.position
-                    - ContactedPoint.transform.localPosition;
+                    - (ContactedPoint.transform.position - ContactedPoint.Node.transform.position);
 
 
                 // Depth grows by one per link; the namespace depth restarts at 0 when the

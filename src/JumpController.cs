@@ -48,9 +48,8 @@ public class JumpController : Controller
 		if(altEngel != null)
 			for (int i = altEngel.Count - 1; i >= 0; i--)
 			{
-				// The test dots forward with a world position rather than with the offset from the
-				// character, so it depends on where the world origin lies.
-				if (Vector3.Dot(transform.forward, altEngel[i].transform.position) < 0)
+				// An obstacle whose offset from the character points backwards is behind it.
+				if (Vector3.Dot(transform.forward, altEngel[i].transform.position - transform.position) < 0)
 				{
 					altEngel.RemoveAt(i);
 				}

@@ -115,15 +115,15 @@ public abstract class JumpGUI : MonoBehaviour {
 
     private void SuccessLightStart() {
         this.objectState = State.success;
-        // The fade-out starts from the current GUI alpha, so it follows on from wherever the
-        // arrow's fade-in had reached.
-        this.colorValue = GUI.color.a;
+        // The fade-out starts from the arrow's own alpha, so it follows on from wherever its
+        // fade-in had reached.
+        this.colorValue = alphaState;
         scaleValue = scale;
     }
 
     private void FailLightStart() {
         this.objectState = State.fail;
-        this.colorValue = GUI.color.a;
+        this.colorValue = alphaState;
         scaleValue = scale;
     }
 

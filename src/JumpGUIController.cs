@@ -52,9 +52,9 @@ public class JumpGUIController : SingletonBehaviour<JumpGUIController>
         movePosition = 0;
         isTrueInput = new List<bool>();
         activeMove = new List<JumpGUI>();
+        isUpArray = new List<bool>();
         if (engels.Count > 0)
         {
-            isUpArray = new List<bool>();
 
             for (int k = 0; k < engels.Count; k++)
             {
@@ -69,8 +69,8 @@ public class JumpGUIController : SingletonBehaviour<JumpGUIController>
                 }
             }
             // Arrows take every other slot and are centred on the row: 4 obstacles use slots
-            // 0,2,4,6; 3 use 1,3,5; 2 use 2,4. Any other count activates no arrow while moveState
-            // still turns active.
+            // 0,2,4,6; 3 use 1,3,5; 2 use 2,4. Any other count activates no arrow, and so no input
+            // is taken.
             for (int i = 0; i < isUpArray.Count; i++)
             {
                 if (isUpArray[i])
@@ -112,7 +112,7 @@ public class JumpGUIController : SingletonBehaviour<JumpGUIController>
             }
             // activeMove index k matches isUpArray index k, which Update and FinishTurns rely on
             // through movePosition.
-            moveState = MovesState.active;
+            moveState = activeMove.Count > 0 ? MovesState.active : MovesState.deactive;
          
 
         }
@@ -123,13 +123,16 @@ public class JumpGUIController : SingletonBehaviour<JumpGUIController>
     }
     /// <summary>
     /// Marks every arrow not yet answered as failed, so isTrueInput ends with one entry per
-    /// obstacle.
+    /// obstacle, shown as an arrow or not.
     /// </summary>
     public void FinishTurns()
     {
         for (int i = movePosition; i < isUpArray.Count; i++)
         {
-            activeMove[i].ObjectState = JumpGUI.State.fail;
+            if (i < activeMove.Count)
+            {
+                activeMove[i].ObjectState = JumpGUI.State.fail;
+            }
             isTrueInput.Add(false);
         }
         moveState = MovesState.deactive;

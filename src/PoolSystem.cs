@@ -113,10 +113,12 @@ public static class PoolSystem
 						if (poolObject2.PrefabName == null)
 						{
 							Debug.Log("Name: " + poolObject2.name);
+							continue;
 						}
 						PoolObjectList poolList;
 						// Main objects are filed by their PrefabName, which only CreateObject
-						// sets; the duplicate check prevents adding an object twice.
+						// sets (one without it is left where it is); the duplicate check prevents
+						// adding an object twice.
 						if(!Pool.TryGetValue(poolObject2.PrefabName, out poolList))
 						{
 							poolList = new PoolObjectList(poolObject2.PrefabName);

@@ -105,7 +105,10 @@ public class StoryTest : MonoBehaviour
 			// Short pause so the darkened panel is visible before the zoom starts.
 			yield return new WaitForSeconds(0.1f);
 			
-			storyState = State.ScaleUp;
+			if ( storyState != State.End )
+			{
+				storyState = State.ScaleUp;
+			}
 		}
 		
 		// These run after the wait. The alarm plays on page 0 panel 2, and the jetpack plays on

@@ -315,7 +315,10 @@ public class Tutorial : MonoBehaviour
 			// Short pause so the darkened panel is visible before the zoom starts.
 			yield return new WaitForSeconds(0.1f);
 			
-			storyState = State.ScaleUp;
+			if ( storyState != State.End )
+			{
+				storyState = State.ScaleUp;
+			}
 		}
 	}
 	

@@ -159,4 +159,31 @@ public class GameSceneTests : IDisposable
         Assert.True(GameSystem.CharacterNode.IsDead);
         Assert.Empty(Host.Exceptions);
     }
+
+    [Fact]
+    public void APieceLinkedToASideExitSitsWithItsEnterPointOnTheExit()
+    {
+        Start(false);
+        Play.Frames(1);
+        var turning = PoolSystem.CreateObject("GraphNodePrefabLNRCanyon").GetComponent<GraphNode>();
+        var next = PoolSystem.CreateObject("GraphNodePrefabNFNCanyon").GetComponent<GraphNode>();
+        next.EnterPoint.transform.localPosition = new Vector3(1, 0, 2);
+
+        var exit = turning.GetExitPoints().Find(e => e.Direction == GraphExitPoint.ExitDirection.Left);
+        exit.ContactedEnterPoint = next.EnterPoint;
+        Assert.Equal(0f, Vector3.Distance(exit.transform.position, next.EnterPoint.transform.position), 3);
+    }
+
+    [Fact]
+    public void APieceCarryingADecorThePoolDidNotMakeIsStillPooled()
+    {
+        Start(false);
+        Play.Frames(1);
+        var piece = PoolSystem.CreateObject("GraphNodePrefabNFNCanyon");
+        var sign = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Sign"));
+        sign.transform.parent = piece.transform;
+
+        PoolSystem.AddToPool(piece);
+        Assert.Same(piece, PoolSystem.NeedObject("GraphNodePrefabNFNCanyon"));
+    }
 }

@@ -156,6 +156,24 @@ public class PlayTests : IDisposable
     }
 
     [Fact]
+    public void AJumpRowWithNoArrowToShowTakesNoInputAndStillAnswersEachBar()
+    {
+        var bars = RunToTheJumpRow();
+        var jumpGUI = SingletonBehaviour<JumpGUIController>.Instance;
+        jumpGUI.FinishTurns();
+        jumpGUI.ActivateTurns(bars.GetRange(0, 1));
+        Press(KeyCode.A);
+        Assert.Empty(Host.Exceptions);
+        jumpGUI.FinishTurns();
+        Assert.Equal(new[] { false }, jumpGUI.isTrueInput);
+
+        // an empty row forgets the last one's bars
+        jumpGUI.ActivateTurns(new List<Engel>());
+        jumpGUI.FinishTurns();
+        Assert.Empty(jumpGUI.isTrueInput);
+    }
+
+    [Fact]
     public void ARockCrashesTheRunnerWithItsSoundShakesTheCameraAndEndsTheRun()
     {
         Start(Straight, new InternalDecorationTemplate(5, 117, -0.5f));
@@ -189,6 +207,22 @@ public class PlayTests : IDisposable
         Assert.Equal(1, Count("[sound] play roket_carp_tas1"));
         Assert.False(GameSystem.CharacterNode.IsDead);
         Assert.Equal(1, Host.DrawList.Count(l => l.StartsWith("Texture energy ")));
+    }
+
+    [Fact]
+    public void ALeftCrashDriftsTheRunnerBeforeSteeringReturns()
+    {
+        Start(Straight);
+        CharacterHUD.Instance.playerHealth = 2;
+        Play.Frames(2);
+        var runner = GameSystem.CharacterNode;
+        runner.Crashed(CrashType.Left, true, CrashMaterialType.Rock);
+        Play.Frames(2);
+        Assert.Same(runner.CrashController, runner.ActiveController);
+
+        Play.Frames(60);
+        Assert.Same(runner.SubTransformController, runner.ActiveController);
+        Assert.True(Runner.localPosition.x < -0.1f);
     }
 
     [Fact]
