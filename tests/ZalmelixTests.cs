@@ -1,5 +1,7 @@
 // The Zalmelix GUI library's controls doing their jobs when GUIManager routes the engine's GUI
 // events to them: an object's OnGUI calls GUIManager.Instance.OnGUI(), the input is fed by the host.
+using System;
+using System.Runtime.CompilerServices;
 using UnityEngine;
 using Xunit;
 using Zalmelix.Common.Controls;
@@ -71,6 +73,22 @@ public class ZalmelixTests
     }
 
     [Fact]
+    public void AToggleButtonDisabledDuringThePressDoesNotFlip()
+    {
+        var sound = Place(new ToggleButton(new GUIStyle(), 1f) { Size = new Vector2(60, 20) }, 20, 20);
+        int changes = 0;
+        sound.OnChanged += (s, e) => changes++;
+        Input.SetMousePosition(new Vector2(30, 30));
+        Input.SetMouseButton(0, true);
+        Host.Frame();
+        sound.Enabled = false;
+        Input.SetMouseButton(0, false);
+        Host.Frame();
+        Assert.False(sound.On);
+        Assert.Equal(0, changes);
+    }
+
+    [Fact]
     public void AClickOpensAComboBoxAndAClickOnAnItemPicksItAndClosesIt()
     {
         var combo = Place(new ComboBox { Width = 150 }, 200, 20);
@@ -120,6 +138,21 @@ public class ZalmelixTests
     }
 
     [Fact]
+    public void AScrollBarWhoseRangeIsShorterThanItsDeltaHasItsThumbFillTheTrack()
+    {
+        var tall = Place(new Container { Size = new Vector2(20, 150) }, 20, 20);
+        var wide = Place(new Container { Size = new Vector2(150, 20) }, 100, 20);
+        var bar = new VerticalScrollBar(string.Empty) { Max = 1, Value = 1 };
+        tall.AddChild(bar);
+        wide.AddChild(new HorizontalScrollBar(string.Empty) { Max = 1 });
+        Play.Frames(2);
+        Assert.Contains(Host.DrawList, l => l.Contains("[verticalScrollBar_thumb]") && l.Contains("(20,40,20,110)"));
+        Assert.Contains(Host.DrawList, l => l.Contains("[horizontalScrollBar_thumb]") && l.Contains("(120,20,110,20)"));
+        Drag(30, 60, 30, 100, 4);
+        Assert.Equal(1f, bar.Value);
+    }
+
+    [Fact]
     public void DraggingItsScrollBarScrollsTheContentOfAScrollableArea()
     {
         var area = Place(new ScrollableArea { Size = new Vector2(150, 100) }, 20, 20);
@@ -158,6 +191,34 @@ public class ZalmelixTests
         Assert.Equal(1, tabs.ActiveTabIndex);
         Assert.Null(map.Parent);
         Assert.Equal(new Vector2(20, 40), score.ScreenLeftTop);
+    }
+
+    [Fact]
+    public void AnAlphaContainerFadesItsChildrenAndNothingDrawnAfterIt()
+    {
+        var panel = Place(new AlphaContainer(200, 50, ControlAnchor.None, ControlAnchor.ScreenLeftTop, true) { Alpha = 0.5f }, 20, 20);
+        panel.AddChild(new Label(string.Empty, "Faded"));
+        Place(new Label(string.Empty, "Plain"), 20, 80);
+        Assert.Contains(Host.DrawList, l => l.StartsWith("Style \"Faded\"") && l.EndsWith(" a=0.5"));
+        Assert.Contains(Host.DrawList, l => l.StartsWith("Style \"Plain\"") && !l.Contains(" a="));
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    static System.WeakReference DiscardedLinkGroup()
+    {
+        var group = new LinkGroup();
+        group.AddChild(new Label(string.Empty, "More"));
+        return new System.WeakReference(group);
+    }
+
+    [Fact]
+    public void ADiscardedLinkGroupIsNotKeptByTheManager()
+    {
+        var group = DiscardedLinkGroup();
+        GC.Collect();
+        GC.WaitForPendingFinalizers();
+        GC.Collect();
+        Assert.False(group.IsAlive);
     }
 
     [Fact]

@@ -56,6 +56,7 @@ namespace Zalmelix.Common.Controls
             var thumbWidth = scrollBarWidth / (1.0f + Max - Min) * DefaultScrollDelta;
 
             if (thumbWidth < MinThumbSize) thumbWidth = MinThumbSize;
+            if (thumbWidth > scrollBarWidth) thumbWidth = scrollBarWidth;
 
             ScrollThumb.Width = thumbWidth;
             ScrollThumb.Top = 0f;
@@ -66,7 +67,7 @@ namespace Zalmelix.Common.Controls
             }
             else
             {
-                ScrollThumb.Left = 0f;
+                ScrollThumb.Left = NegativeButton.Width;
             }
         }
 
@@ -75,7 +76,8 @@ namespace Zalmelix.Common.Controls
             var availableWidth = (Width - NegativeButton.Width - PositiveButton.Width);
             var thumbWidth = this.ScrollThumb.Width;
 
-            this.Value = (ScrollThumb.Left + delta.x - NegativeButton.Width) * (Max - Min) / (availableWidth - thumbWidth) + Min;
+            if (availableWidth > thumbWidth)
+                this.Value = (ScrollThumb.Left + delta.x - NegativeButton.Width) * (Max - Min) / (availableWidth - thumbWidth) + Min;
         }
     }
 }

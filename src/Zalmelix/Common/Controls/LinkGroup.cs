@@ -19,9 +19,6 @@ namespace Zalmelix.Common.Controls
         public LinkGroup(string styleName)
         {
             style = GUIStyleProvider.Current["link", styleName];
-            // Mouse-up comes from the global manager, so a release outside the group still clears
-            // the pressed state.
-            GUIManager.Instance.MouseUp += OnMouseUp;
         }
 
         public LinkGroup() : this(string.Empty) {}
@@ -60,12 +57,18 @@ namespace Zalmelix.Common.Controls
         private bool isMouseDown;
         private void OnMouseDown(object sender, MouseEventArgs args)
         {
+            // Mouse-up comes from the global manager, so a release outside the group still clears
+            // the pressed state; the group listens only while pressed, so the manager does not
+            // keep a discarded group.
+            GUIManager.Instance.MouseUp -= OnMouseUp;
+            GUIManager.Instance.MouseUp += OnMouseUp;
             isMouseDown = true;
             UpdateChildren();
         }
 
         private void OnMouseUp(object sender, MouseEventArgs args)
         {
+            GUIManager.Instance.MouseUp -= OnMouseUp;
             isMouseDown = false;
             UpdateChildren();
         }

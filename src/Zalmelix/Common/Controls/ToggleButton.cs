@@ -138,10 +138,13 @@ namespace Zalmelix.Common.Controls
 
         public override void OnMouseClick(Zalmelix.Core.Events.MouseEventArgs e)
         {
-            // The state flips and OnChanged is raised before the base click handling runs;
-            // assigning On directly raises no OnChanged.
-            On = !On;
-            if (OnChanged != null) OnChanged(this, EventArgs.Empty);
+            // Only an enabled button flips its state and raises OnChanged, before the base click
+            // handling runs; assigning On directly raises no OnChanged.
+            if (Enabled)
+            {
+                On = !On;
+                if (OnChanged != null) OnChanged(this, EventArgs.Empty);
+            }
             base.OnMouseClick(e);
         }
 

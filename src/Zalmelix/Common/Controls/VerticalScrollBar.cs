@@ -54,8 +54,10 @@ namespace Zalmelix.Common.Controls
             // example, a 100 px track with Min 0, Max 9 and delta 5 gives 100/10*5 = 50 px.
             var thumbHeight = scrollBarHeight / (1.0f + Max - Min) * DefaultScrollDelta;
 
-            // Check for a very narrow scroll delta.
+            // Check for a very narrow scroll delta, and for a range no longer than the delta, whose
+            // thumb fills the track.
             if (thumbHeight < MinThumbSize) thumbHeight = MinThumbSize;
+            if (thumbHeight > scrollBarHeight) thumbHeight = scrollBarHeight;
 
             // Setting the scroll thumb height.
             ScrollThumb.Height = thumbHeight;
@@ -68,7 +70,7 @@ namespace Zalmelix.Common.Controls
             }
             else
             {
-                ScrollThumb.Top = 0f;
+                ScrollThumb.Top = NegativeButton.Height;
             }
         }
 
@@ -78,8 +80,10 @@ namespace Zalmelix.Common.Controls
             var thumbHeight = this.ScrollThumb.Height;
 
             // This is the inverse of the thumb placement in UpdateScrollThumb: the thumb's top
-            // offset within the free track space maps linearly onto Min..Max.
-            this.Value = (ScrollThumb.Top + delta.y - NegativeButton.Height) * (Max - Min) / (availableHeight - thumbHeight) + Min;
+            // offset within the free track space maps linearly onto Min..Max. A thumb that fills
+            // the track has no free space to move in.
+            if (availableHeight > thumbHeight)
+                this.Value = (ScrollThumb.Top + delta.y - NegativeButton.Height) * (Max - Min) / (availableHeight - thumbHeight) + Min;
         }
 
         public override void OnMouseUp(MouseEventArgs e)

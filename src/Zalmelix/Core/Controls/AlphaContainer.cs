@@ -147,21 +147,27 @@ namespace Zalmelix.Core.Controls
 			ApplyAlignmentPoint();
 		}
 		
+		protected override void OnDraw()
+		{
+			// The previous color is restored after the children are drawn, so the tint Paint sets
+			// for them does not reach later GUI drawing.
+			Color oldColor = GUI.color;
+			base.OnDraw();
+			GUI.color = oldColor;
+		}
+		
 		protected override void Paint()
 		{
 			if( this.ApplyAlphaToChildren )
 			{
-				// Replaces the GUI tint with white at Alpha; the previous color is restored so
-				// later GUI drawing is not tinted.
-				Color oldColor = GUI.color;
+				// Replaces the GUI tint with white at Alpha and leaves it on for the children;
+				// OnDraw restores the previous color after them.
 				GUI.color = new Color( 1f, 1f, 1f, this.Alpha );
 				
 				if( this.BackgroundStyle != null )
 				{
 					this.BackgroundStyle.Draw( this.DisplayRectangle.AsUnityRect, GUIContent.none, false, false, false, false );
 				}
-				
-				GUI.color = oldColor;
 			}
 			else
 			{
