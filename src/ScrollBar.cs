@@ -51,9 +51,6 @@ public abstract class ScrollBar : Control
         AddChild(ScrollThumb);
 
         this.backgroundStyle = backgroundStyle;
-        // Mouse-up is watched globally so a drag ends even when the button is released off the
-        // bar.
-        GUIManager.Instance.MouseUp += new MouseEventHandler(Screen_MouseUp);
     }
 
     protected abstract void OnScrollThumbDrag(Vector2 delta);
@@ -62,6 +59,7 @@ public abstract class ScrollBar : Control
     {
         if (draggingThumb)
             draggingThumb = false;
+        GUIManager.Instance.MouseUp -= new MouseEventHandler(Screen_MouseUp);
     }
 
     private void OnScrollThumbDown(object sender, MouseEventArgs args)
@@ -72,6 +70,9 @@ public abstract class ScrollBar : Control
             // the previous update.
             lastMousePosition = new Vector2(GUIManager.Instance.MousePosition.x, GUIManager.Instance.MousePosition.y);
             draggingThumb = true;
+            // Mouse-up is watched globally while dragging, so a drag ends even when the button is
+            // released off the bar.
+            GUIManager.Instance.MouseUp += new MouseEventHandler(Screen_MouseUp);
         }
     }
     private void OnNegativeButton(object sender, MouseEventArgs args)

@@ -162,7 +162,7 @@ public class TextBox : Control {
 	}
 
 	public override void OnMouseDown(MouseEventArgs e) {
-    CursorLocation = Style.GetCursorStringIndex(
+    CursorLocation = TextStyle.GetCursorStringIndex(
         ScreenRectangle.AsUnityRect,
         Content,
         e.MousePosition);

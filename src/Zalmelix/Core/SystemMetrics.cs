@@ -6,8 +6,8 @@ namespace Zalmelix.Core
 	{
 		public static T ParseEnum<T>(string enumAsString, T defaultEnum)
 		{
-			// IsDefined is case-sensitive, so a name in different case returns defaultEnum.
-			if(Enum.IsDefined(typeof(T), enumAsString))
+			// A member name in any letter case is parsed; anything else returns defaultEnum.
+			if(Array.Exists(Enum.GetNames(typeof(T)), name => string.Equals(name, enumAsString, StringComparison.OrdinalIgnoreCase)))
 			{
 				return (T)Enum.Parse(typeof(T), enumAsString, true);
 			}

@@ -57,7 +57,7 @@ namespace Zalmelix.Common.Controls
 
         private float ButtonWidth
         {
-            get { return containers[LayoutPart.Button].Width; }
+            get { return Button.Width; }
         }
 
         public bool AutoSize

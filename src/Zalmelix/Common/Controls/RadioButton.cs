@@ -66,14 +66,14 @@ namespace Zalmelix.Common.Controls
             get { return checkState; }
             set
             {
-                // CheckedChanged fires before the group is told. Unchecking also calls the group,
-                // but it ignores the button it already holds as Selected.
+                // CheckedChanged fires before the group is told. Only checking tells the group;
+                // unchecking leaves its selection as it is.
                 if (checkState != value)
                 {
                     checkState = value;
                     if (CheckedChanged != null)
                         CheckedChanged(this, EventArgs.Empty);
-                    if (Group != null)
+                    if (Group != null && value)
                         Group.OnRadioButtonSelect(this);
 
                 }

@@ -152,9 +152,10 @@ namespace Zalmelix.Common.Controls
         {
             base.OnStyleNameChanged();
 
-            // The style is looked up again whenever the style name changes, but the size is not
-            // recalculated here.
+            // The style is looked up again whenever the style name changes, and with auto size on
+            // the size follows it.
             Style = GUIStyleProvider.Current.RequireStyle("button", StyleName);
+            RecalculateBounds();
         }
 
         protected void RecalculateBounds()

@@ -13,9 +13,6 @@ namespace Zalmelix.Core.Controls
         {
             IsMouseDown = false;
             IsMouseOver = false;
-            // Listening to the global MouseUp clears the pressed state even when the mouse is
-            // released outside this control.
-            GUIManager.Instance.MouseUp += Instance_MouseUp;
             DisabledAlpha = 0.6f;
         }
 
@@ -45,6 +42,7 @@ namespace Zalmelix.Core.Controls
 
         void Instance_MouseUp(object sender, MouseEventArgs e)
         {
+            GUIManager.Instance.MouseUp -= Instance_MouseUp;
             IsMouseDown = false;
         }
 
@@ -56,6 +54,10 @@ namespace Zalmelix.Core.Controls
 
         public override void OnMouseDown(MouseEventArgs e)
         {
+            // Listening to the global MouseUp while pressed clears the pressed state even when the
+            // mouse is released outside this control.
+            GUIManager.Instance.MouseUp -= Instance_MouseUp;
+            GUIManager.Instance.MouseUp += Instance_MouseUp;
             IsMouseDown = true;
             base.OnMouseDown(e);
         }
