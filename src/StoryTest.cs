@@ -258,41 +258,34 @@ public class StoryTest : MonoBehaviour
 	{
 		if (frame == 0 && page == 0)
 		{
-			string text1 = "What a beautiful day to test my new Rocket Pack";
-			GUI.Label(new Rect(center.x - 292, center.y -250, 120, 75), text1, textStyle);
+			GUI.Label(new Rect(center.x - 292, center.y -250, 120, 75), "What a beautiful day to test my new Rocket Pack", textStyle);
 		}
 		else if (frame == 1 && page == 0)
 		{
-			string text2 = "PERFECT!!";
-			GUI.Label(new Rect(center.x + 328, center.y -125, 120, 75), text2, textStyle);
+			GUI.Label(new Rect(center.x + 328, center.y -125, 120, 75), "PERFECT!!", textStyle);
 		}
 		else if (frame == 2 && page == 0)
 		{
 		}
 		else if (frame == 3 && page == 0)
 		{
-			string text4 = "CAN!!\nYour new invention will be mine!!";
-			GUI.Label(new Rect(center.x + 188, center.y + 50, 120, 75), text4, textStyle);
+			GUI.Label(new Rect(center.x + 188, center.y + 50, 120, 75), "CAN!!\nYour new invention will be mine!!", textStyle);
 		}
 		else if (frame == 0 && page == 1)
 		{
-			string text5 = "I will send my robot army.";
-			GUI.Label(new Rect(center.x - 452, center.y -235, 120, 75), text5, textStyle);
+			GUI.Label(new Rect(center.x - 452, center.y -235, 120, 75), "I will send my robot army.", textStyle);
 		}
 		else if (frame == 1 && page == 1)
 		{
-			string text6 = "That won't be so easy!";
-			GUI.Label(new Rect(center.x + 73, center.y -250, 120, 75), text6, textStyle);
+			GUI.Label(new Rect(center.x + 73, center.y -250, 120, 75), "That won't be so easy!", textStyle);
 		}
 		else if (frame == 2 && page == 1)
 		{
-			string text7 = "GET HIM!!!";
-			GUI.Label(new Rect(center.x - 448, center.y + 60, 120, 75), text7, textStyle);
+			GUI.Label(new Rect(center.x - 448, center.y + 60, 120, 75), "GET HIM!!!", textStyle);
 		}
 		else if (frame == 3 && page == 1)
 		{
-			string text8 = "Let's do this!";
-			GUI.Label(new Rect(center.x + 332, center.y + 72, 120, 75), text8, textStyle);
+			GUI.Label(new Rect(center.x + 332, center.y + 72, 120, 75), "Let's do this!", textStyle);
 		}
 	}
 	
