@@ -231,23 +231,19 @@ public class StoryTest : MonoBehaviour
 	{
 		if (frame == 0)
 		{
-			Rect Window1 = new Rect(center.x - texture.width + frameSize/2, center.y - texture.height + frameSize/2, texture.width - frameSize, texture.height - frameSize);
-			GUI.DrawTexture(Window1, texture);
+			GUI.DrawTexture(new Rect(center.x - texture.width + frameSize/2, center.y - texture.height + frameSize/2, texture.width - frameSize, texture.height - frameSize), texture);
 		}
 		else if (frame == 1)
 		{
-			Rect Window2 = new Rect(center.x + frameSize/2,center.y - texture.height + frameSize/2, texture.width - frameSize,texture.height - frameSize);
-			GUI.DrawTexture(Window2,texture);
+			GUI.DrawTexture(new Rect(center.x + frameSize/2,center.y - texture.height + frameSize/2, texture.width - frameSize,texture.height - frameSize),texture);
 		}
 		else if (frame == 2)
 		{
-			Rect Window3 = new Rect(center.x - texture.width + frameSize/2, center.y + frameSize/2, texture.width - frameSize,texture.height - frameSize);
-			GUI.DrawTexture(Window3,texture);
+			GUI.DrawTexture(new Rect(center.x - texture.width + frameSize/2, center.y + frameSize/2, texture.width - frameSize,texture.height - frameSize),texture);
 		}
 		else if (frame == 3)
 		{
-			Rect Window4 = new Rect(center.x + frameSize/2,center.y + frameSize/2, texture.width - frameSize, texture.height - frameSize);
-			GUI.DrawTexture(Window4,texture);
+			GUI.DrawTexture(new Rect(center.x + frameSize/2,center.y + frameSize/2, texture.width - frameSize, texture.height - frameSize),texture);
 		}
 	}
 	
