@@ -172,14 +172,14 @@ public class StoryTest : MonoBehaviour
 	/// Sets Deactive first so the Scale methods stop calling this every frame. After the wait it
 	/// will not overwrite End, so a skip during the pause still holds.
 	/// </summary>
-	IEnumerator DelayState(State st, float time)
+	IEnumerator DelayState(State nextState, float time)
 	{
 		storyState = State.Deactive;
 		yield return new WaitForSeconds(time);
 		
 		if ( storyState != State.End )
 		{
-			storyState = st;
+			storyState = nextState;
 		}
 	}
 	
@@ -287,7 +287,7 @@ public class StoryTest : MonoBehaviour
 	
 	void DrawPage()
 	{
-		Color tempColor = GUI.color;
+		Color savedColor = GUI.color;
 		
 		//This for loop draws all frames based on page
 		for ( int i=0; i < 4; i++)
@@ -308,7 +308,7 @@ public class StoryTest : MonoBehaviour
 		}
 		
 		//We change the color back for the transition or active frame to normal
-		GUI.color = tempColor;
+		GUI.color = savedColor;
 		
 		if ( activeFrame >= 0 )
 		{
@@ -325,17 +325,17 @@ public class StoryTest : MonoBehaviour
 	{
 		yield return new WaitForSeconds(.1f);
 		// A new AudioSource is added for each play, so sounds can overlap.
-		AudioSource tempSound = gameObject.AddComponent<AudioSource>();
-		tempSound.clip = clockAlarm;
-		tempSound.Play();
+		AudioSource audioSource = gameObject.AddComponent<AudioSource>();
+		audioSource.clip = clockAlarm;
+		audioSource.Play();
 	}
 	
 	IEnumerator PlayJetPack()
 	{
 		yield return new WaitForSeconds(.1f);
-		AudioSource tempSound = gameObject.AddComponent<AudioSource>();
-		tempSound.clip = jetPackSound;
-		tempSound.Play();
+		AudioSource audioSource = gameObject.AddComponent<AudioSource>();
+		audioSource.clip = jetPackSound;
+		audioSource.Play();
 	}
 	
 	private enum State

@@ -363,7 +363,7 @@ public class Tutorial : MonoBehaviour
 		}
 	}
 	
-	IEnumerator DelayState(State st, float time)
+	IEnumerator DelayState(State nextState, float time)
 	{
 		// Sets Deactive first so the Scale methods stop calling this every frame. After the wait
 		// it will not overwrite End set by skip or Escape.
@@ -372,7 +372,7 @@ public class Tutorial : MonoBehaviour
 		
 		if ( storyState != State.End )
 		{
-			storyState = st;
+			storyState = nextState;
 		}
 	}
 	
@@ -436,7 +436,7 @@ public class Tutorial : MonoBehaviour
 	
 	void DrawPage()
 	{
-		Color tempColor = GUI.color;
+		Color savedColor = GUI.color;
 		
 		//This for loop draws all frames based on page
 		for ( int i=0; i < 4; i++)
@@ -454,7 +454,7 @@ public class Tutorial : MonoBehaviour
 		}
 		
 		//We change the color back for the transition or active frame to normal
-		GUI.color = tempColor;
+		GUI.color = savedColor;
 		
 		if ( activeFrame >= 0 )
 		{
