@@ -277,12 +277,12 @@ public class MainMenu : MonoBehaviour
 		HighScorePage.Visible = false;
 		GUIManager.Instance.Root.AddChild(HighScorePage);
 
-		ImageControl howToPlayImageControl = new ImageControl(TheSkin.FindStyle("image.HighScorePage.Background"));
+		ImageControl highScoreBackground = new ImageControl(TheSkin.FindStyle("image.HighScorePage.Background"));
 		// Sized from the texture's own pixel size times SizeScale rather than from the control's
 		// default size.
-		howToPlayImageControl.Size = new Vector2(howToPlayImageControl.Image.width, howToPlayImageControl.Image.height)*SizeScale;
-		howToPlayImageControl.LeftTop = new Vector2(140f, 180f)*SizeScale;
-		HighScorePage.AddChild(howToPlayImageControl);
+		highScoreBackground.Size = new Vector2(highScoreBackground.Image.width, highScoreBackground.Image.height)*SizeScale;
+		highScoreBackground.LeftTop = new Vector2(140f, 180f)*SizeScale;
+		HighScorePage.AddChild(highScoreBackground);
 
 		var highScores = GameSystem.PlayerPref.GetSortedHighScores();
 		for (int i = 0; i < highScores.Count; i++) {
@@ -294,7 +294,7 @@ public class MainMenu : MonoBehaviour
 			// Rows are placed 50 design pixels apart, relative to the background image they are
 			// parented to.
 			highScoreLabel.LeftTop = new Vector2(200f, 110f + i*50)*SizeScale;
-			highScoreLabel.Parent = howToPlayImageControl;
+			highScoreLabel.Parent = highScoreBackground;
 		}
 
 		Button backButton = new Button(TheSkin.FindStyle("button.HowToPlayPage.Back"));
