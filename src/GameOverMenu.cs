@@ -60,26 +60,26 @@ public class GameOverMenu : MonoBehaviour {
         iTween.CameraFadeFrom(iTween.Hash("amount", 1f, "time", 1f));
     }
     GameObject CreateGUIText(string text, Font font, Material fontMaterial) {
-        GameObject pauseTextObject = new GameObject();
-        pauseTextObject.AddComponent<GUIText>();
-        pauseTextObject.transform.localScale = new Vector3(0f, 0f, 1f);
-        pauseTextObject.transform.eulerAngles = Vector3.zero;
-        pauseTextObject.guiText.text = text;
-        pauseTextObject.guiText.font = font;
-        pauseTextObject.guiText.material = fontMaterial;
-        pauseTextObject.transform.parent = parentObject.transform;
-        return pauseTextObject;
+        GameObject textObject = new GameObject();
+        textObject.AddComponent<GUIText>();
+        textObject.transform.localScale = new Vector3(0f, 0f, 1f);
+        textObject.transform.eulerAngles = Vector3.zero;
+        textObject.guiText.text = text;
+        textObject.guiText.font = font;
+        textObject.guiText.material = fontMaterial;
+        textObject.transform.parent = parentObject.transform;
+        return textObject;
     }
     GameObject CreateGUITexture(Texture2D texture) {
-        GameObject pauseTextureObject = new GameObject();
-        pauseTextureObject.AddComponent<GUITexture>();
-        pauseTextureObject.transform.localScale = new Vector3(0f, 0f, 1f);
-        pauseTextureObject.transform.eulerAngles = Vector3.zero;
-        pauseTextureObject.guiTexture.texture = texture;
-        pauseTextureObject.guiTexture.pixelInset = new Rect(-1 * texture.width / 2f, -1 * texture.height / 2f, texture.width, texture.height);
-        pauseTextureObject.transform.parent = parentObject.transform;
-        pauseTextureObject.gameObject.AddComponent<GUITextureScale>();
-        return pauseTextureObject;
+        GameObject textureObject = new GameObject();
+        textureObject.AddComponent<GUITexture>();
+        textureObject.transform.localScale = new Vector3(0f, 0f, 1f);
+        textureObject.transform.eulerAngles = Vector3.zero;
+        textureObject.guiTexture.texture = texture;
+        textureObject.guiTexture.pixelInset = new Rect(-1 * texture.width / 2f, -1 * texture.height / 2f, texture.width, texture.height);
+        textureObject.transform.parent = parentObject.transform;
+        textureObject.gameObject.AddComponent<GUITextureScale>();
+        return textureObject;
     }
     void OnGUI() {
         if (isGameOver) {
