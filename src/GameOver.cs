@@ -14,8 +14,7 @@ public class GameOver : MonoBehaviour {
 
     void Start ()
 	{
-		Camera cam = Camera.main;
-		CameraShaker shaker = cam.GetComponent<CameraShaker>();
+		CameraShaker shaker = Camera.main.GetComponent<CameraShaker>();
 		if (shaker != null)
 		{
 			shaker.StopCheckingIdDead();
@@ -26,8 +25,7 @@ public class GameOver : MonoBehaviour {
 	// Update is called once per frame
 	void Update () 
 	{
-		Camera cam = Camera.main;
-		CameraShaker shaker = cam.GetComponent<CameraShaker>();
+		CameraShaker shaker = Camera.main.GetComponent<CameraShaker>();
 		
 		// The object stays until the camera shake ends, then restores the default speed and
 		// removes itself.
