@@ -12,7 +12,7 @@ public class InGameMenu : SingletonBehaviour<InGameMenu> {
 
     private float centerX;
     private float panelWidth, panelHeight;
-    private bool isMouseDown;
+    private bool isPauseButtonHidden;
     private bool isPanelExpanding;
     private Rect panelRect;
     private Rect pauseButtonRect;
@@ -62,9 +62,9 @@ public class InGameMenu : SingletonBehaviour<InGameMenu> {
 
     public void ForcePause() {
         isPanelExpanding = !isPanelExpanding;
-        // isMouseDown is toggled rather than set, and hides the pause button while paused; the
+        // isPauseButtonHidden is toggled rather than set, and hides the pause button while paused; the
         // countdown toggles it back, so pause and resume must stay paired.
-        isMouseDown = !isMouseDown;
+        isPauseButtonHidden = !isPauseButtonHidden;
         isPaused = true;
         GameObject.Find("Sound Manager").GetComponent<SoundController>().PauseStartMusicControl();
     }
@@ -89,7 +89,7 @@ public class InGameMenu : SingletonBehaviour<InGameMenu> {
 
     private void PauseGame() {
         isPanelExpanding = !isPanelExpanding;
-        isMouseDown = !isMouseDown;
+        isPauseButtonHidden = !isPauseButtonHidden;
         isPaused = true;
         GameObject.Find("Sound Manager").GetComponent<SoundController>().PauseStartMusicControl();
     }
@@ -108,7 +108,7 @@ public class InGameMenu : SingletonBehaviour<InGameMenu> {
         // Pivot is the bottom-centre of the screen, so the pause button and panel stay anchored to
         // the bottom edge.
         GUIUtility.ScaleAroundPivot(new Vector2(scale,scale), new Vector2(center.x, center.y*2));
-        if (!isMouseDown) {
+        if (!isPauseButtonHidden) {
 			if (GUI.Button(pauseButtonRect, pauseButtonTexture, GUIStyle.none) || Input.GetKeyDown(KeyCode.P)) {
                 PauseGame();
             }
@@ -135,7 +135,7 @@ public class InGameMenu : SingletonBehaviour<InGameMenu> {
         } else if (Time.time - countDownTimer < 3f) {
 			GUI.Label(new Rect((Screen.width - countDownText1.width) / 2, (Screen.height - countDownText1.height) / 2, countDownText1.width, countDownText1.height), countDownText1, GUIStyle.none);
         } else if (Time.time - countDownTimer > 3f) {
-            isMouseDown = !isMouseDown;
+            isPauseButtonHidden = !isPauseButtonHidden;
             isCountDown = false;
             isPaused = false;
             GameObject.Find("Sound Manager").GetComponent<SoundController>().PauseEndMusicControl();
