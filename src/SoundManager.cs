@@ -24,7 +24,7 @@ public class SoundManager
     private float mainVolume;
     private float effectsVolume;
 
-    private GameObject soundManager;
+    private GameObject soundManagerObject;
 
     public enum SoundEffectType
     {
@@ -41,7 +41,7 @@ public class SoundManager
         effectsVolume = PlayerPrefs.GetFloat("VolumeFX");
 
         // Requires a scene object named "Sound Manager"; every sound is parented under it.
-        soundManager = GameObject.Find("Sound Manager");
+        soundManagerObject = GameObject.Find("Sound Manager");
 
         LoadSounds();
     }
@@ -93,7 +93,7 @@ public class SoundManager
         // create empty child game object
         var instance = new GameObject(name);
         // Each source is a named child so it can later be found by clip name.
-        instance.transform.parent = soundManager.transform;
+        instance.transform.parent = soundManagerObject.transform;
 
         AudioSource source = instance.AddComponent<AudioSource>();
         // A missing clip leaves the source with a null clip rather than failing here.
@@ -106,12 +106,12 @@ public class SoundManager
 
     void SetBackgroundSound(string name)
     {
-        var source = soundManager.transform.FindChild(name).GetComponent<AudioSource>();
+        var source = soundManagerObject.transform.FindChild(name).GetComponent<AudioSource>();
     }
 
     void SetSoundEffects(string name)
     {
-        var source = soundManager.transform.FindChild(name).GetComponent<AudioSource>();
+        var source = soundManagerObject.transform.FindChild(name).GetComponent<AudioSource>();
     }
 
 
