@@ -11,20 +11,20 @@ public static class Console
 	/// editor; Log prints nothing even in the editor.
 	/// </summary>
 	[Conditional("UNITY_EDITOR")]
-	public static void Log (object m)
+	public static void Log (object message)
 	{
 	}
 
 	[Conditional("UNITY_EDITOR")]
-	public static void LogError (object m)
+	public static void LogError (object message)
 	{
-		UnityEngine.Debug.LogError (m);
+		UnityEngine.Debug.LogError (message);
 	}
 
 	[Conditional("UNITY_EDITOR")]
-	public static void LogWarning (object m)
+	public static void LogWarning (object message)
 	{
-		UnityEngine.Debug.LogWarning (m);
+		UnityEngine.Debug.LogWarning (message);
 	}
 
 	#endregion
