@@ -6,9 +6,9 @@ public class ImageControl : Control
 {
     public ImageControl(string styleName) : this(GUIStyleProvider.Current["image", styleName]) {}
     /// <summary>
-    /// The style's background texture becomes the image, so the cast assumes it is a Texture2D.
+    /// The style's background texture becomes the image.
     /// </summary>
-    public ImageControl(GUIStyle style) : this((Texture2D)style.normal.background) {}
+    public ImageControl(GUIStyle style) : this(style.normal.background) {}
 
     /// <summary>
     /// Initial size is the texture's pixel size, and the tint starts opaque white so the texture
