@@ -60,11 +60,11 @@ public class PausableUpdateMB : PausableMB
     /// </summary>
     public void Update()
     {
-        bool updateStatePlayAtLastFrame = this.CanCallUpdates();
+        bool updateStateThisFrame = this.CanCallUpdates();
 
-        if (this.updateStateAtLastFrame != updateStatePlayAtLastFrame)
+        if (this.updateStateAtLastFrame != updateStateThisFrame)
         {
-            this.updateStateAtLastFrame = updateStatePlayAtLastFrame;
+            this.updateStateAtLastFrame = updateStateThisFrame;
 
             if (this.updateStateAtLastFrame == true)
             {
