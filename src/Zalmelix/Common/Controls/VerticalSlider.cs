@@ -60,12 +60,12 @@ namespace Zalmelix.Common.Controls
 
         public override void OnMouseClick(MouseEventArgs e)
         {
-            var mouseLocalRect = ScreenToClient(e.MousePosition);
+            var localPos = ScreenToClient(e.MousePosition);
             var barLength = this.Height;
             var thumbLength = this.SliderThumb.Height;
 
             // Sets the value so the thumb centres on the click point.
-            this.Value = (mouseLocalRect.y - barLength + thumbLength / 2.0f) * (Max - Min) / (thumbLength - barLength) + Min;
+            this.Value = (localPos.y - barLength + thumbLength / 2.0f) * (Max - Min) / (thumbLength - barLength) + Min;
             base.OnMouseClick(e);
         }
     }
