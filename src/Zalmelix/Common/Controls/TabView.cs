@@ -38,11 +38,11 @@ namespace Zalmelix.Common.Controls
         {
             container = new Container();
             container.BackgroundStyle = GUIStyleProvider.Current["tabView_container"];
-            AddChild(container, 2);
+            AddChild(container, LayoutPart.Center);
             separator = new ImageControl(GUIStyleProvider.Current["tabView_tab_separator"].normal.background);
             separator.ScaleMode = ScaleMode.StretchToFill;
             separator.ZOrder = 99;
-            this.containers[0].AddChild(separator);
+            this.containers[LayoutPart.Top].AddChild(separator);
         }
 
         public int ActiveTabIndex
@@ -92,7 +92,7 @@ namespace Zalmelix.Common.Controls
             // Tabs sit 5 pixels apart; with titles 60 wide, the second starts at 65.
             float left = tabs.Count == 0 ? 0f : tabs.Last().title.Right + 5;
             titleToggle.LeftBottom = new Vector2(left, TopHeight);
-            AddChild(titleToggle, 0);
+            AddChild(titleToggle, LayoutPart.Top);
             tabs.Add(new Tab(titleToggle, container));
             // The window width tracks the right edge of the last title.
             Width = titleToggle.Right;

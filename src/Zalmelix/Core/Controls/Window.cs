@@ -8,7 +8,7 @@ namespace Zalmelix.Core.Controls
     /// </summary>
     public class Window : LayoutControl
     {
-        private static class LayoutPart
+        protected static class LayoutPart
         {
             public const int Top = 0;
             public const int Center = 2;
