@@ -219,7 +219,7 @@ namespace Zalmelix.Common.Controls
 
         }
         System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator()
-        { return ((IEnumerable<ListBoxItem>)this).GetEnumerator(); }
+        { return GetEnumerator(); }
 
         #region ListBox Properties
 
