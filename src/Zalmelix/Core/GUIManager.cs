@@ -442,9 +442,7 @@ namespace Zalmelix.Core
     {
       // IMGUI calls OnGUI several times per frame with different event types; each case handles
       // only its own type.
-      EventType eventType = Event.current.type;
-
-      switch (eventType)
+      switch (Event.current.type)
       {
         case EventType.Layout:
           {
