@@ -36,40 +36,40 @@ public abstract class GraphNameSpace
             result.Right = false;
 
             float rand = UnityEngine.Random.Range(0, 100);
-            if (TheRight > rand)
+            if (RightChance > rand)
             {
                 result.Right = true;
-                TheRight = Mathf.Max(1, TheRight - 70);
+                RightChance = Mathf.Max(1, RightChance - 70);
             }
             else
             {
-                TheRight += 20;
+                RightChance += 20;
             }
 
             rand = UnityEngine.Random.Range(0, 100);
-            if (TheLeft > rand)
+            if (LeftChance > rand)
             {
                 result.Left = true;
-                TheLeft = Mathf.Max(1, TheLeft - 70);
+                LeftChance = Mathf.Max(1, LeftChance - 70);
             }
             else
             {
-                TheLeft += 20;
+                LeftChance += 20;
             }
 
             rand = UnityEngine.Random.Range(0, 100);
             // Forward is forced when neither side came up, so every group has at least one way
             // out.
-            if (TheForward > rand || (!result.Left && !result.Right))
+            if (ForwardChance > rand || (!result.Left && !result.Right))
             {
                 result.Forward = true;
                 // Forward starts at 100; each forward costs 30 and each miss adds 40, so long
                 // straight runs grow rarer.
-                TheForward -= 30;
+                ForwardChance -= 30;
             }
             else
             {
-                TheForward += 40;
+                ForwardChance += 40;
             }
         }
 
@@ -81,9 +81,9 @@ public abstract class GraphNameSpace
     /// <summary>
     /// Shared by every area, so turn odds carry over when the area changes.
     /// </summary>
-    private static float TheRight = 30;
-    private static float TheLeft = 30;
-    private static float TheForward = 100;
+    private static float RightChance = 30;
+    private static float LeftChance = 30;
+    private static float ForwardChance = 100;
 
     public static List<DirectionGroup> DirectionGroupCache = new List<DirectionGroup>();
 
