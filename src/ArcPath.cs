@@ -40,14 +40,14 @@ public class ArcPath : Path
 
 	protected void Move (ref float remainingTime, float angularVelocity)
 	{
-		// Despite the name this is an angle step, angular velocity times time, in radians.
-		float travelTime = angularVelocity * remainingTime;
+		// Angular velocity times time, in radians.
+		float angleStep = angularVelocity * remainingTime;
 
 		if (Sign > 0)
 		{
-			if (NormalizedAngle + travelTime >= MaxAngle)
+			if (NormalizedAngle + angleStep >= MaxAngle)
 			{
-				float difference = NormalizedAngle + travelTime - MaxAngle;
+				float difference = NormalizedAngle + angleStep - MaxAngle;
 				// Converts the overshoot past MaxAngle back into time so the caller can spend it
 				// on the next path.
 				remainingTime = difference / angularVelocity;
@@ -57,16 +57,16 @@ public class ArcPath : Path
 			else
 			{
 				remainingTime = 0f;
-				NormalizedAngle += travelTime;
+				NormalizedAngle += angleStep;
 			}
 		}
 		else
 		{
-			// For negative turns angularVelocity is also negative, so subtracting travelTime moves
+			// For negative turns angularVelocity is also negative, so subtracting angleStep moves
 			// the angle towards the more negative MaxAngle.
-			if (NormalizedAngle - travelTime <= MaxAngle)
+			if (NormalizedAngle - angleStep <= MaxAngle)
 			{
-				float difference = -NormalizedAngle + travelTime + MaxAngle;
+				float difference = -NormalizedAngle + angleStep + MaxAngle;
 				remainingTime = difference / angularVelocity;
 				NormalizedAngle = MaxAngle;
 				Active = false;
@@ -74,7 +74,7 @@ public class ArcPath : Path
 			else
 			{
 				remainingTime = 0f;
-				NormalizedAngle -= travelTime;
+				NormalizedAngle -= angleStep;
 			}
 		}
 	}
@@ -227,31 +227,31 @@ public class ArcPath : Path
 		return LocalBeginPointPlaneNormal;
 	}
 
-	public void Build (Vector2 v1, Vector2 v2, Vector2 v3, Transform localToWorld)
+	public void Build (Vector2 begin, Vector2 corner, Vector2 end, Transform localToWorld)
 	{
 		LocalToWorld = localToWorld;
 
 		// Radius of the arc
-		Radius = (v2 - v1).magnitude;
-		LocalBeginPointPlaneNormal = (v2.AsGamePlaneVector () - v1.AsGamePlaneVector ()).normalized;
+		Radius = (corner - begin).magnitude;
+		LocalBeginPointPlaneNormal = (corner.AsGamePlaneVector () - begin.AsGamePlaneVector ()).normalized;
 
 		// Center of the arc
-		Center = (v3 - v2) + v1;
+		Center = (end - corner) + begin;
 
 		// Calculate beginning angle
-		BeginAngle = NormalizeAngle (Mathf.Atan2 (v1.y - Center.y, v1.x - Center.x));
-		float endAngle = NormalizeAngle (Mathf.Atan2 (v2.y - Center.y, v2.x - Center.x) - BeginAngle);
-		float endAngle2 = NormalizeAngle (Mathf.Atan2 (v3.y - Center.y, v3.x - Center.x) - BeginAngle);
+		BeginAngle = NormalizeAngle (Mathf.Atan2 (begin.y - Center.y, begin.x - Center.x));
+		float cornerAngle = NormalizeAngle (Mathf.Atan2 (corner.y - Center.y, corner.x - Center.x) - BeginAngle);
+		float endAngle = NormalizeAngle (Mathf.Atan2 (end.y - Center.y, end.x - Center.x) - BeginAngle);
 
-		// Chooses between the counter-clockwise sweep to v3 and its clockwise complement,
-		// whichever passes v2 on the way.
-		if (endAngle < endAngle2)
+		// Chooses between the counter-clockwise sweep to end and its clockwise complement,
+		// whichever passes corner on the way.
+		if (cornerAngle < endAngle)
 		{
-			MaxAngle = endAngle2;
+			MaxAngle = endAngle;
 		}
 		else
 		{
-			MaxAngle = endAngle2 - TWOPI;
+			MaxAngle = endAngle - TWOPI;
 		}
 
 		Reset (null);
