@@ -19,21 +19,21 @@ public class GraphExitPoint : GraphContactPoint
 
             Vector3 nodeCenter = transform.worldToLocalMatrix.MultiplyPoint3x4
                 (Node.MiddlePoint.transform.position);
-            Vector3 pCenter = transform.worldToLocalMatrix.MultiplyPoint3x4
+            Vector3 enterPosition = transform.worldToLocalMatrix.MultiplyPoint3x4
                 (Node.EnterPoint.transform.position);
             // This exit is the origin of its own local space.
-            Vector3 ePos = Vector3.zero;
+            Vector3 exitPosition = Vector3.zero;
 
-            Vector3 gridDir1 = nodeCenter
-                + (pCenter - nodeCenter).normalized * turnPadding;
-            Vector3 gridDir2 = nodeCenter
-                + (ePos - nodeCenter).normalized * turnPadding;
+            Vector3 arcBegin = nodeCenter
+                + (enterPosition - nodeCenter).normalized * turnPadding;
+            Vector3 arcEnd = nodeCenter
+                + (exitPosition - nodeCenter).normalized * turnPadding;
 
             LocalTurnPath.Build
                 (
-                gridDir1.AsGamePlaneVector()
+                arcBegin.AsGamePlaneVector()
                 , nodeCenter.AsGamePlaneVector()
-                , gridDir2.AsGamePlaneVector()
+                , arcEnd.AsGamePlaneVector()
                 , transform
                 );
         }
