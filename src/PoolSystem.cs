@@ -76,13 +76,13 @@ public static class PoolSystem
 	public static List<WeakReferenceComponent<PoolObject>> PrepareForPool(GameObject poolObject)
 	{
 		List<WeakReferenceComponent<PoolObject>> mainPoolObjectList = new List<WeakReferenceComponent<PoolObject>>();
-		PoolObject[] poolObjetList = poolObject.GetComponentsInChildren<PoolObject>();
-		foreach(var poolObject2 in poolObjetList)
+		PoolObject[] poolComponents = poolObject.GetComponentsInChildren<PoolObject>();
+		foreach(var poolComponent in poolComponents)
 		{
-			poolObject2.PrepareForPool();
-			if(poolObject2.IsMain)
+			poolComponent.PrepareForPool();
+			if(poolComponent.IsMain)
 			{
-				mainPoolObjectList.Add(new WeakReferenceComponent<PoolObject>(poolObject2));
+				mainPoolObjectList.Add(new WeakReferenceComponent<PoolObject>(poolComponent));
 			}
 		}
         return mainPoolObjectList;
@@ -90,10 +90,10 @@ public static class PoolSystem
 
 	public static void PrepareForReUse(GameObject poolObject)
 	{
-		PoolObject[] poolObjetList = poolObject.GetComponentsInChildren<PoolObject>();
-		foreach(var poolObject2 in poolObjetList)
+		PoolObject[] poolComponents = poolObject.GetComponentsInChildren<PoolObject>();
+		foreach(var poolComponent in poolComponents)
 		{
-			poolObject2.PrepareForReUse();
+			poolComponent.PrepareForReUse();
 		}
 	}
 
@@ -104,29 +104,29 @@ public static class PoolSystem
 			PoolObject thePoolObject = poolObject.GetComponent<PoolObject>();
 			if(thePoolObject != null)
 			{
-				List<WeakReferenceComponent<PoolObject>> effectPoolList = PrepareForPool(poolObject);
-				foreach(var effectPool in effectPoolList)
+				List<WeakReferenceComponent<PoolObject>> mainReferences = PrepareForPool(poolObject);
+				foreach(var mainReference in mainReferences)
 				{
-					PoolObject poolObject2 = effectPool.Target;
-					if(poolObject2 != null)
+					PoolObject mainPoolObject = mainReference.Target;
+					if(mainPoolObject != null)
 					{
-						if (poolObject2.PrefabName == null)
+						if (mainPoolObject.PrefabName == null)
 						{
-							Debug.Log("Name: " + poolObject2.name);
+							Debug.Log("Name: " + mainPoolObject.name);
 							continue;
 						}
 						PoolObjectList poolList;
 						// Main objects are filed by their PrefabName, which only CreateObject
 						// sets (one without it is left where it is); the duplicate check prevents
 						// adding an object twice.
-						if(!Pool.TryGetValue(poolObject2.PrefabName, out poolList))
+						if(!Pool.TryGetValue(mainPoolObject.PrefabName, out poolList))
 						{
-							poolList = new PoolObjectList(poolObject2.PrefabName);
+							poolList = new PoolObjectList(mainPoolObject.PrefabName);
 							Pool.Add(poolList.PrefabName, poolList);
 						}
-						if(!Contains(poolList, poolObject2))
+						if(!Contains(poolList, mainPoolObject))
 						{
-							poolList.Add(new WeakReferenceComponent<PoolObject>(poolObject2));
+							poolList.Add(new WeakReferenceComponent<PoolObject>(mainPoolObject));
 						}
 					}
 				}
