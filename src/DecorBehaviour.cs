@@ -16,17 +16,17 @@ public class DecorBehaviour : PoolObject
 	/// </summary>
 	protected GraphNode FindCurrentNode ()
 	{
-		GraphNode tmpCurrentGraphNode = null;
+		GraphNode currentNode = null;
 		
 		for (Transform tr = transform; tr != null; tr = tr.parent)
 		{
-			tmpCurrentGraphNode = tr.GetComponent<GraphNode>();
-			if (tmpCurrentGraphNode != null) {
+			currentNode = tr.GetComponent<GraphNode>();
+			if (currentNode != null) {
 				break;
 			}
 		}
 		
-		return tmpCurrentGraphNode;
+		return currentNode;
 	}
 	
 	protected virtual void OnStartAct ()
