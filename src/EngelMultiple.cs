@@ -11,23 +11,22 @@ public class EngelMultiple : DecorSignal
 		// Each obstacle sits 4 units further back from InputEnd; ZOrder follows the spawn index, 1
 		// for the nearest.
 		for (int i = 1; i <= engelCount; i++) {
-			float loop = i;
 			// Even odds between a lower and an upper obstacle.
 			if (Random.Range (0f, 1f) < 0.5f) {
-				GameObject instance1 = PoolSystem.NeedObject ("EngelAlt");
-				instance1.transform.parent = transform;
-				instance1.transform.localPosition = new Vector3 (-0.007284954f, 0.001850989f, sourcePoint - 4f * loop);
-				instance1.transform.localEulerAngles = Vector3.zero;
-				instance1.GetComponent<Engel> ().ZOrder = i;
-				instance1.GetComponent<Engel> ().IsAlt = true;
+				GameObject altEngel = PoolSystem.NeedObject ("EngelAlt");
+				altEngel.transform.parent = transform;
+				altEngel.transform.localPosition = new Vector3 (-0.007284954f, 0.001850989f, sourcePoint - 4f * i);
+				altEngel.transform.localEulerAngles = Vector3.zero;
+				altEngel.GetComponent<Engel> ().ZOrder = i;
+				altEngel.GetComponent<Engel> ().IsAlt = true;
 			} else {
-				GameObject instance2 = PoolSystem.NeedObject ("EngelUst");
-				instance2.transform.parent = transform;
-				instance2.transform.localPosition = new Vector3 (0f, 0f, sourcePoint - 4f * loop);
-				instance2.transform.localEulerAngles = Vector3.zero;
+				GameObject ustEngel = PoolSystem.NeedObject ("EngelUst");
+				ustEngel.transform.parent = transform;
+				ustEngel.transform.localPosition = new Vector3 (0f, 0f, sourcePoint - 4f * i);
+				ustEngel.transform.localEulerAngles = Vector3.zero;
 
-				instance2.GetComponent<Engel> ().ZOrder = i;
-				instance2.GetComponent<Engel> ().IsAlt = false;
+				ustEngel.GetComponent<Engel> ().ZOrder = i;
+				ustEngel.GetComponent<Engel> ().IsAlt = false;
 			}
 		}
 		
