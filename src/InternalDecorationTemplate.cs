@@ -41,12 +41,12 @@ public class InternalDecorationTemplate
     /// </summary>
     public void AddToSystem(Transform parentTransform)
     {
-        Decor d = GameSystem.GetDecorById(this.DecorId);
-        Lane l = GameSystem.GetLaneById(this.LaneId);
+        Decor decor = GameSystem.GetDecorById(this.DecorId);
+        Lane lane = GameSystem.GetLaneById(this.LaneId);
 
-        if (d != null && l != null)
+        if (decor != null && lane != null)
         {
-            d.AddToSystem(l, this.Z, parentTransform);
+            decor.AddToSystem(lane, this.Z, parentTransform);
         }
     }
 }
