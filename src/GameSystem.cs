@@ -217,32 +217,32 @@ public class GameSystem
     /// <param name="laneId">Lane identifier.</param>
     public static Lane GetLaneById(int laneId)
     {
-        Lane l = null;
+        Lane result = null;
         foreach (var lane in Lanes)
         {
             if (lane.LaneId == laneId)
             {
-                l = lane;
+                result = lane;
                 break;
             }
         }
 
-        return l;
+        return result;
     }
 
     public static Decor GetDecorById(int decorId)
     {
-        Decor d = null;
+        Decor result = null;
         foreach (var decor in Decors)
         {
             if (decor.DecorId == decorId)
             {
-                d = decor;
+                result = decor;
                 break;
             }
         }
 
-        return d;
+        return result;
     }
 
     /// <summary>
