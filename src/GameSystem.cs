@@ -281,7 +281,7 @@ public class GameSystem
     private static List<SuccessLaneConstraint> UstEngelSuccessConstraints()
     {
         List<SuccessLaneConstraint> constraints = new List<SuccessLaneConstraint>();
-        constraints.Add(new SuccessLaneConstraint(-1, -1, 0.0f, .5f));
+        constraints.Add(new SuccessLaneConstraint(SuccessLaneConstraint.LANE_RESTRICTION_FOR_SAME, SuccessLaneConstraint.DECOR_RESTRICTION_FOR_SAME, 0.0f, .5f));
         return constraints;
     }
 
@@ -292,7 +292,7 @@ public class GameSystem
     private static List<SuccessLaneConstraint> MakeNoDecorAfterDistance(float distance)
     {
         List<SuccessLaneConstraint> constraints = new List<SuccessLaneConstraint>();
-        constraints.Add(new SuccessLaneConstraint(-2, -2, 0.0f, distance));
+        constraints.Add(new SuccessLaneConstraint(SuccessLaneConstraint.LANE_RESTRICTION_FOR_ALL, SuccessLaneConstraint.DECOR_RESTRICTION_FOR_ALL, 0.0f, distance));
         return constraints;
     }
     
@@ -302,7 +302,7 @@ public class GameSystem
     private static List<SuccessLaneConstraint> MakeNoDecorAfterDistanceInLane(float distance)
     {
         List<SuccessLaneConstraint> constraints = new List<SuccessLaneConstraint>();
-        constraints.Add(new SuccessLaneConstraint(-1, -2, 0.0f, distance));
+        constraints.Add(new SuccessLaneConstraint(SuccessLaneConstraint.LANE_RESTRICTION_FOR_SAME, SuccessLaneConstraint.DECOR_RESTRICTION_FOR_ALL, 0.0f, distance));
         return constraints;
     }
     
@@ -312,46 +312,46 @@ public class GameSystem
     private static List<SuccessLaneConstraint> MakeNoDecorAfterDistanceAtLane(float distance, int lane)
     {
         List<SuccessLaneConstraint> constraints = new List<SuccessLaneConstraint>();
-        constraints.Add(new SuccessLaneConstraint(lane, -2, 0.0f, distance));
+        constraints.Add(new SuccessLaneConstraint(lane, SuccessLaneConstraint.DECOR_RESTRICTION_FOR_ALL, 0.0f, distance));
         return constraints;
     }
 
     private static List<SuccessLaneConstraint> ZBDLeftPrefabSuccessConstraints()
     {
         List<SuccessLaneConstraint> constraints = new List<SuccessLaneConstraint>();
-        constraints.Add(new SuccessLaneConstraint(-1, -1, 0.0f, .5f));
-        constraints.Add(new SuccessLaneConstraint(-2, 2, 0.0f, 0.3f));        
-        constraints.Add(new SuccessLaneConstraint(-2, -2, 0.0f, .2f));
+        constraints.Add(new SuccessLaneConstraint(SuccessLaneConstraint.LANE_RESTRICTION_FOR_SAME, SuccessLaneConstraint.DECOR_RESTRICTION_FOR_SAME, 0.0f, .5f));
+        constraints.Add(new SuccessLaneConstraint(SuccessLaneConstraint.LANE_RESTRICTION_FOR_ALL, 2, 0.0f, 0.3f));        
+        constraints.Add(new SuccessLaneConstraint(SuccessLaneConstraint.LANE_RESTRICTION_FOR_ALL, SuccessLaneConstraint.DECOR_RESTRICTION_FOR_ALL, 0.0f, .2f));
         return constraints;
     }
 
     private static List<SuccessLaneConstraint> ZBDRightPrefabSuccessConstraints()
     {
         List<SuccessLaneConstraint> constraints = new List<SuccessLaneConstraint>();
-        constraints.Add(new SuccessLaneConstraint(-1, -1, 0.0f, .5f));
-        constraints.Add(new SuccessLaneConstraint(-2, -2, 0.0f, .2f));
+        constraints.Add(new SuccessLaneConstraint(SuccessLaneConstraint.LANE_RESTRICTION_FOR_SAME, SuccessLaneConstraint.DECOR_RESTRICTION_FOR_SAME, 0.0f, .5f));
+        constraints.Add(new SuccessLaneConstraint(SuccessLaneConstraint.LANE_RESTRICTION_FOR_ALL, SuccessLaneConstraint.DECOR_RESTRICTION_FOR_ALL, 0.0f, .2f));
         return constraints;
     }
 
     private static List<SuccessLaneConstraint> PumpTrolleyPrefabSuccessConstraints()
     {
         List<SuccessLaneConstraint> constraints = new List<SuccessLaneConstraint>();
-        constraints.Add(new SuccessLaneConstraint(-1, -1, 0.0f, .5f));
-        constraints.Add(new SuccessLaneConstraint(-2, -2, 0.0f, .2f));
+        constraints.Add(new SuccessLaneConstraint(SuccessLaneConstraint.LANE_RESTRICTION_FOR_SAME, SuccessLaneConstraint.DECOR_RESTRICTION_FOR_SAME, 0.0f, .5f));
+        constraints.Add(new SuccessLaneConstraint(SuccessLaneConstraint.LANE_RESTRICTION_FOR_ALL, SuccessLaneConstraint.DECOR_RESTRICTION_FOR_ALL, 0.0f, .2f));
         return constraints;
     }
 
     private static List<SuccessLaneConstraint> WoodPostInteractiveSuccesConstraints()
     {
         List<SuccessLaneConstraint> constraints = new List<SuccessLaneConstraint>();
-        constraints.Add(new SuccessLaneConstraint(-1, -2, 0.0f, .1f));
+        constraints.Add(new SuccessLaneConstraint(SuccessLaneConstraint.LANE_RESTRICTION_FOR_SAME, SuccessLaneConstraint.DECOR_RESTRICTION_FOR_ALL, 0.0f, .1f));
         return constraints;
     }
 
     private static List<SuccessLaneConstraint> DiamondSuccesConstraints()
     {
         List<SuccessLaneConstraint> constraints = new List<SuccessLaneConstraint>();
-        constraints.Add(new SuccessLaneConstraint(-1, -2, 0.0f, .1f));
+        constraints.Add(new SuccessLaneConstraint(SuccessLaneConstraint.LANE_RESTRICTION_FOR_SAME, SuccessLaneConstraint.DECOR_RESTRICTION_FOR_ALL, 0.0f, .1f));
         return constraints;
     }
 }
