@@ -35,7 +35,7 @@ public class Lane
 
         GameSystem.LineMaterialGL.SetPass(0);
         GL.Begin(GL.LINES);
-        for (int i = 0; i < (int)linePositions.Count - 1; i++)
+        for (int i = 0; i < linePositions.Count - 1; i++)
         {
             GL.Vertex(linePositions[i].WithY(-0.7f));
             GL.Vertex(linePositions[i + 1].WithY(-0.7f));
