@@ -61,11 +61,11 @@ public class ObjectDestroyer : PausableUpdateMB
     /// </summary>
     protected override void OnUpdate(float deltaTime)
     {
-        foreach (var pair in Objects)
+        foreach (var reference in Objects)
         {
-            if (pair.Target != null)
+            if (reference.Target != null)
             {
-                UnityEngine.Object.DestroyImmediate(pair.Target);
+                UnityEngine.Object.DestroyImmediate(reference.Target);
             }
         }
 
