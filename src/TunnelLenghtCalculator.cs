@@ -13,8 +13,7 @@ public class TunnelLenghtCalculator : MonoBehaviour
 		// Requires a GraphNode on the same object; it measures each exit point from the enter
 		// point both locally and in world space.
 		GraphNode graphNode = GetComponent<GraphNode>();
-		List<GraphExitPoint> list = graphNode.GetExitPoints();
-		foreach(GraphExitPoint point in list)
+		foreach(GraphExitPoint point in graphNode.GetExitPoints())
 		{
 			string log= name +"_"+point.name;
 			log+=" : LocalDistance = " + point.transform.localPosition.DistanceTo(graphNode.EnterPoint.transform.localPosition);
