@@ -19,17 +19,17 @@ public class DownMoveGUI : JumpGUI {
     }
 
     protected override void SuccessLight() {
-        Vector4 color = (Vector4)GUI.color;
-        Vector4 backupColor = (Vector4)GUI.color; 
-        color = (Vector4)GUI.color; 
+        Vector4 color = GUI.color;
+        Vector4 backupColor = GUI.color; 
+        color = GUI.color; 
         // Only alpha is changed for the drawing; the previous GUI colour is put back afterwards so
         // other GUI code is unaffected.
         color.w = colorValue;
-        GUI.color = (Color)color;
+        GUI.color = color;
         Rect turnRect = new Rect(center.x - 80+linePosition*100, center.y-147, 160, 293);
         GUI.Label(turnRect, moveImageGreenLight);
         GUI.Label(turnRect, moveImageSucces);
-        GUI.color = (Color)backupColor;
+        GUI.color = backupColor;
         // Lerp toward zero per frame eases the fade; at 3 × deltaTime it passes 0.01 in about 1.5
         // s from full alpha.
         colorValue = Mathf.Lerp(colorValue, 0, Time.deltaTime * 3);
@@ -41,15 +41,15 @@ public class DownMoveGUI : JumpGUI {
     }
 
     protected override void FailLight() {
-        Vector4 color = (Vector4)GUI.color;
-        Vector4 backupColor = (Vector4)GUI.color; 
-        color = (Vector4)GUI.color; 
+        Vector4 color = GUI.color;
+        Vector4 backupColor = GUI.color; 
+        color = GUI.color; 
         color.w = colorValue;
-        GUI.color = (Color)color;
+        GUI.color = color;
         Rect turnRect = new Rect(center.x - 80+linePosition*100, center.y-147, 160, 293);
         GUI.Label(turnRect, moveImageRedLight);
         GUI.Label(turnRect, moveImageFail);
-        GUI.color = (Color)backupColor;
+        GUI.color = backupColor;
         colorValue = Mathf.Lerp(colorValue, 0, Time.deltaTime);
         scaleValue = Mathf.Lerp(scaleValue, 0f, Time.deltaTime*0.1f);
 
