@@ -39,11 +39,11 @@ public class TouchInputController : InputController
 	private void SuperCanTouchManager_Move(TouchInputManager.TouchInfo touchInfo, TouchInputManager.TouchData firstTouchData, TouchInputManager.TouchData lastTouchData)
     {
       	// Tags 3 and 4 move up and down, tags 1 and 2 turn left and right.
-      	if (touchInfo.Tag == 4)
+      	if (touchInfo.Tag == SuperCanInputManager.INPUT_TAG_DOWN_MOVE)
 		{
 			SingletonBehaviour<JumpGUIController>.Instance.MoveDownInput();
 		}
-		else if (touchInfo.Tag == 3)
+		else if (touchInfo.Tag == SuperCanInputManager.INPUT_TAG_UP_MOVE)
 		{
 			SingletonBehaviour<JumpGUIController>.Instance.MoveUpInput();
 		}
@@ -51,11 +51,11 @@ public class TouchInputController : InputController
 
     private void SuperCanTouchManager_Turn(TouchInputManager.TouchInfo touchInfo, TouchInputManager.TouchData firstTouchData, TouchInputManager.TouchData lastTouchData)
     {
-    	if (touchInfo.Tag == 1)
+    	if (touchInfo.Tag == SuperCanInputManager.INPUT_TAG_LEFT_TURN)
 		{
 			GraphFollower.Instance.TryTurnLeft();
 		}
-		else if(touchInfo.Tag == 2)
+		else if(touchInfo.Tag == SuperCanInputManager.INPUT_TAG_RIGHT_TURN)
 		{
 			GraphFollower.Instance.TryTurnRight();
 		}
