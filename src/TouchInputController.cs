@@ -65,14 +65,14 @@ public class TouchInputController : InputController
     private void SuperCanTouchManager_Acceleration(float yDimensionValue)
     {
 	    	// Input is clamped to [-1, 1], keeping its sign, before the curve is read.
-	    	float tmpYValue  = Mathf.Min(Mathf.Abs(yDimensionValue),1);
+	    	float clampedYValue  = Mathf.Min(Mathf.Abs(yDimensionValue),1);
 			if(yDimensionValue <0)
-				tmpYValue = -tmpYValue;
+				clampedYValue = -clampedYValue;
 			
-			float value = GameSystem.CharacterNode.moveAnimation.Evaluate (Mathf.Abs(tmpYValue));
+			float value = GameSystem.CharacterNode.moveAnimation.Evaluate (Mathf.Abs(clampedYValue));
 			// Fast smoothing toward the curve's value; the sign is flipped when passed on, so a
 			// positive tilt moves the character to the left.
-			controllerValue = Mathf.Lerp(controllerValue,value*Mathf.Sign(tmpYValue),Time.deltaTime*30);
+			controllerValue = Mathf.Lerp(controllerValue,value*Mathf.Sign(clampedYValue),Time.deltaTime*30);
 			GameSystem.CharacterNode.DivergeDelta (-controllerValue);
 
 		if (Mathf.Abs (yDimensionValue) > float.Epsilon) {
