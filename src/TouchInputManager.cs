@@ -90,12 +90,12 @@ public class TouchInputManager : PausableUpdateMB
         public int ProcessTag;
         public int Counter;
         
-        public TouchInfo(int finderId, Vector2 position, float time, TouchPhase sendedPhase)
+        public TouchInfo(int fingerId, Vector2 position, float time, TouchPhase sendedPhase)
         {
             Datas = new List<TouchData>();
             Datas.Add(new TouchData(position,
                                 TouchPhase.Began, sendedPhase, time, 0, 0));
-            FinderId = finderId;
+            FingerId = fingerId;
             Ended = false;
             Tag = 0;
             ProcessTag = 0;
@@ -117,7 +117,7 @@ public class TouchInputManager : PausableUpdateMB
                 return Datas[index];
             }
         }
-        public int FinderId
+        public int FingerId
         {
             get;
             protected set;
@@ -270,7 +270,7 @@ public class TouchInputManager : PausableUpdateMB
         TouchData cutData = touchInfo[cutIndex];
         touchInfo.ForceEnd();
         touchInfo.Cutted = true;
-        TouchInfo newInfo = new TouchInfo(touchInfo.FinderId, cutData.Position, cutData.Time, TouchPhase.Began);
+        TouchInfo newInfo = new TouchInfo(touchInfo.FingerId, cutData.Position, cutData.Time, TouchPhase.Began);
         TouchInfos.Add(newInfo);
         for (int i = (cutIndex + 1); i < touchInfo.Count; i++)
         {
@@ -306,7 +306,7 @@ public class TouchInputManager : PausableUpdateMB
         TouchInfo tInfo = null;
         for (int i = 0; i < touchInfos.Count; i++)
         {
-            if (touchInfos[i].FinderId == fingerId)
+            if (touchInfos[i].FingerId == fingerId)
             {
                 tInfo = touchInfos[i];
                 break;
