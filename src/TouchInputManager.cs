@@ -213,8 +213,8 @@ public class TouchInputManager : PausableUpdateMB
                 {
                     // A Began for an already known finger is stored as Moved or Stationary
                     // depending on whether the position changed.
-                    TouchData touchData1 = Datas[(Datas.Count - 1)];
-                    float dist = Vector2.Distance(position, touchData1.Position);
+                    TouchData lastData = Datas[(Datas.Count - 1)];
+                    float dist = Vector2.Distance(position, lastData.Position);
                     if (dist > float.Epsilon)
                     {
                         data = new TouchDataResult(position, TouchPhase.Moved, phase, time, time - FirstData.Time, time - LastData.Time);
