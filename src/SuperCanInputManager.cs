@@ -68,9 +68,9 @@ public class SuperCanInputManager : TouchInputManager
     public static bool ContainsInvalidInput(List<TouchInputManager.TouchInfo> touchInfos)
     {
         bool contains = false;
-        foreach (TouchInputManager.TouchInfo tf in touchInfos)
+        foreach (TouchInputManager.TouchInfo touchInfo in touchInfos)
         {
-            if (tf.Tag == INPUT_TAG_INVALID)
+            if (touchInfo.Tag == INPUT_TAG_INVALID)
             {
                 contains = true;
                 break;
@@ -205,9 +205,9 @@ public class SuperCanInputManager : TouchInputManager
                         Debug.Log("UpMove Ended With:" + angle);
                         // CutTouchInfo marks touchInfo ended and adds the new touch to TouchInfos;
                         // the base loop then removes the old one and reports it ended.
-                        TouchInfo nInfo = CutTouchInfo(touchInfo, 2);
-                        nInfo.Tag = INPUT_TAG_CLASSIFICATION_WAITING;
-                        nInfo.ProcessTag = INPUT_TAG_CLASSIFICATION_WAITING;
+                        TouchInfo newInfo = CutTouchInfo(touchInfo, 2);
+                        newInfo.Tag = INPUT_TAG_CLASSIFICATION_WAITING;
+                        newInfo.ProcessTag = INPUT_TAG_CLASSIFICATION_WAITING;
                     }
                 }
             }
@@ -220,9 +220,9 @@ public class SuperCanInputManager : TouchInputManager
                 {
                     if (Vector2.Distance(touchInfo.LastData.Position, touchInfo.CountMinusTwo.Position) > float.Epsilon)
                     {
-                        TouchInfo nInfo = CutTouchInfo(touchInfo, 2);
-                        nInfo.Tag = INPUT_TAG_CLASSIFICATION_WAITING;
-                        nInfo.ProcessTag = INPUT_TAG_CLASSIFICATION_WAITING;
+                        TouchInfo newInfo = CutTouchInfo(touchInfo, 2);
+                        newInfo.Tag = INPUT_TAG_CLASSIFICATION_WAITING;
+                        newInfo.ProcessTag = INPUT_TAG_CLASSIFICATION_WAITING;
                     }
                 }
             }
