@@ -97,11 +97,9 @@ public class SuperCanInputManager : TouchInputManager
     }
     protected void AccelerationInput()
     {
-        float yValue = 0;
-        yValue = Input.acceleration.y;
         // Throws if nothing is subscribed; DoAwake always adds a handler, so the event is never
         // null after Awake.
-        Acceleration(yValue);
+        Acceleration(Input.acceleration.y);
     }
     /// <summary>
     /// The first pass fixes the tag from the overall direction; later passes check each newest
