@@ -4,8 +4,8 @@ using System.Collections.Generic;
 public class JumpController : Controller
 {
 	
-	private List<UstEngel> altEngel;
-	private List<Vector3> altEngelPositions;
+	private List<UstEngel> ustEngels;
+	private List<Vector3> ustEngelPositions;
 
 	public JumpController(CharacterNode character) : base(character)
 	{
@@ -25,17 +25,17 @@ public class JumpController : Controller
     {
 		// The nearby obstacles are gathered from the node now targeted and sorted by distance from
 		// the character.
-		altEngel = GraphFollower.Instance.CurrentTarget.GraphObject.Node.FindDecors<UstEngel>();
-		altEngel.DistanceSorter(transform.position);
+		ustEngels = GraphFollower.Instance.CurrentTarget.GraphObject.Node.FindDecors<UstEngel>();
+		ustEngels.DistanceSorter(transform.position);
 	}
 	
-	private void SetAltEngelPosition ()
+	private void SetUstEngelPositions ()
     {	
-		altEngelPositions = new List<Vector3>();
+		ustEngelPositions = new List<Vector3>();
 		
-		for(int positionIndex = 0 ; positionIndex < altEngel.Count ; positionIndex++)
+		for(int positionIndex = 0 ; positionIndex < ustEngels.Count ; positionIndex++)
 		{
-			altEngelPositions.Add(altEngel[positionIndex].transform.position);
+			ustEngelPositions.Add(ustEngels[positionIndex].transform.position);
 		}
 	}
 
@@ -45,13 +45,13 @@ public class JumpController : Controller
 
     protected override void OnUpdate(float deltaTime)
     {
-		if(altEngel != null)
-			for (int i = altEngel.Count - 1; i >= 0; i--)
+		if(ustEngels != null)
+			for (int i = ustEngels.Count - 1; i >= 0; i--)
 			{
 				// An obstacle whose offset from the character points backwards is behind it.
-				if (Vector3.Dot(transform.forward, altEngel[i].transform.position - transform.position) < 0)
+				if (Vector3.Dot(transform.forward, ustEngels[i].transform.position - transform.position) < 0)
 				{
-					altEngel.RemoveAt(i);
+					ustEngels.RemoveAt(i);
 				}
 			}
 
