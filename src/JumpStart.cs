@@ -83,8 +83,7 @@ public class JumpStart : DecorBehaviour
             {
                 Vector3[] jumpRoutesPoints = new Vector3[obstacles.Count + 1];
 
-                List<bool> isTrueInput = new List<bool>();
-                isTrueInput = jumpController.isTrueInput;
+                List<bool> isTrueInput = jumpController.isTrueInput;
 
                 // The point goes high (Y 0) when the input agrees with IsAlt being true or
                 // disagrees with it being false, and low (Y -0.4) otherwise; isTrueInput needs at
