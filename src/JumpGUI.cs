@@ -26,7 +26,7 @@ public abstract class JumpGUI : MonoBehaviour {
     protected float scaleValue;
 
     private float alphaState = 0.2f;
-    protected JumpGUIController jumpController;
+    protected JumpGUIController jumpGUIController;
 
 
 
@@ -70,7 +70,7 @@ public abstract class JumpGUI : MonoBehaviour {
     }
         
     private IEnumerator EnableArrow(JumpGUI.State state) {
-        jumpController = SingletonBehaviour<JumpGUIController>.Instance;
+        jumpGUIController = SingletonBehaviour<JumpGUIController>.Instance;
 		this.objectState = state;
 		alphaState = 0.2f;
       	if(linePosition%2 == 0){

@@ -7,7 +7,7 @@ using UnityEngine;
 /// </summary>
 public class JumpStart : DecorBehaviour
 {
-    private JumpGUIController jumpController;
+    private JumpGUIController jumpGUIController;
     private Animation characterAnimation;
     private List<bool> isUpMove;
 
@@ -46,7 +46,7 @@ public class JumpStart : DecorBehaviour
             }
         };
 
-        jumpController = GameObject.Find("JumpGUI").GetComponent<JumpGUIController>(); 
+        jumpGUIController = GameObject.Find("JumpGUI").GetComponent<JumpGUIController>(); 
     }
 
     public void Update()
@@ -83,7 +83,7 @@ public class JumpStart : DecorBehaviour
             {
                 Vector3[] jumpRoutesPoints = new Vector3[obstacles.Count + 1];
 
-                List<bool> isTrueInput = jumpController.isTrueInput;
+                List<bool> isTrueInput = jumpGUIController.isTrueInput;
 
                 // The point goes high (Y 0) when the input agrees with IsAlt being true or
                 // disagrees with it being false, and low (Y -0.4) otherwise; isTrueInput needs at
