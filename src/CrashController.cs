@@ -125,8 +125,7 @@ public class CrashController : Controller
 
 		CharacterHUD.Instance.DecreaseHealth(type);
 
-		Camera cam = Camera.main;
-		CameraShaker shaker = cam.GetComponent<CameraShaker>();
+		CameraShaker shaker = Camera.main.GetComponent<CameraShaker>();
 		if (shaker != null)
 			Character.StartCoroutine (shaker.ShakeFor (0.3f));
 		
