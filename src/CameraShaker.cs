@@ -25,7 +25,7 @@ public class CameraShaker : PausableUpdateMB
         }
     }
 
-    public void StopCheckingIdDead()
+    public void StopCheckingIfDead()
     {
         checkDead = false;
     }
@@ -67,7 +67,7 @@ public class CameraShaker : PausableUpdateMB
 		this.StartShaking();
 		yield return new WaitForSeconds(seconds);
 		this.StopShaking();
-        // Sets checkDead again after the shake, undoing StopCheckingIdDead.
+        // Sets checkDead again after the shake, undoing StopCheckingIfDead.
         if (!checkDead)
         {
             checkDead = true;

@@ -18,7 +18,7 @@ public class GameOver : MonoBehaviour {
 		CameraShaker shaker = cam.GetComponent<CameraShaker>();
 		if (shaker != null)
 		{
-			shaker.StopCheckingIdDead();
+			shaker.StopCheckingIfDead();
 			GameSystem.CharacterNode.StartCoroutine (shaker.ShakeFor (0.3f));
 		}
 	}
