@@ -8,9 +8,8 @@ public class AfterBurner : MonoBehaviour {
 	void FixedUpdate() {
 		if (GameSystem.CharacterNode != null) {
 			// Linear in speed and not clamped. Speed 2 gives 0.15 + 0.1 * 2 = 0.35.
-			Vector3 velocity = 
+			particleEmitter.localVelocity = 
 				new Vector3(0, 0, minVelocity + (maxVelocity - minVelocity) * GameSystem.CharacterNode.rigidbody.velocity.magnitude);
-			particleEmitter.localVelocity = velocity;
 		} else {
 			// Fixed exhaust speed when there is no character.
 			particleEmitter.localVelocity = new Vector3(0, 0, 0.5f);
