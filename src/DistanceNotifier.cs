@@ -15,7 +15,7 @@ public class DistanceNotifier : MonoBehaviour
     private GUIStyle stringSkin;
     JetpackController jetPack;
     //Distance
-    private int distanceShowVar = 500;
+    private int nextShowDistance = 500;
     private int distanceShowScale = 500;
     private int speedCounter = 1;
 
@@ -36,11 +36,11 @@ public class DistanceNotifier : MonoBehaviour
         // Each time the distance passes the threshold, it is rounded down to a multiple of 500
         // (e.g. 1237 shows "1000 m"), the next threshold moves up 500 and the speed step grows by
         // 1.
-        if (distance > distanceShowVar)
+        if (distance > nextShowDistance)
         {
             // Only one milestone is handled per frame, even if the distance jumped past several.
             distance -= distance % distanceShowScale;
-            distanceShowVar += distanceShowScale;
+            nextShowDistance += distanceShowScale;
             StartNotifier(distance);
             GameSystem.IncreaseSpeed(speedCounter);
             speedCounter++;
