@@ -17,7 +17,7 @@ public class GameOver : MonoBehaviour {
 		CameraShaker shaker = Camera.main.GetComponent<CameraShaker>();
 		if (shaker != null)
 		{
-			shaker.StopCheckingIdDead();
+			shaker.StopCheckingIfDead();
 			GameSystem.CharacterNode.StartCoroutine (shaker.ShakeFor (0.3f));
 		}
 	}

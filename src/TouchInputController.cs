@@ -39,11 +39,11 @@ public class TouchInputController : InputController
 	private void SuperCanTouchManager_Move(TouchInputManager.TouchInfo touchInfo, TouchInputManager.TouchData firstTouchData, TouchInputManager.TouchData lastTouchData)
     {
       	// Tags 3 and 4 move up and down, tags 1 and 2 turn left and right.
-      	if (touchInfo.Tag == 4)
+      	if (touchInfo.Tag == SuperCanInputManager.INPUT_TAG_DOWN_MOVE)
 		{
 			SingletonBehaviour<JumpGUIController>.Instance.MoveDownInput();
 		}
-		else if (touchInfo.Tag == 3)
+		else if (touchInfo.Tag == SuperCanInputManager.INPUT_TAG_UP_MOVE)
 		{
 			SingletonBehaviour<JumpGUIController>.Instance.MoveUpInput();
 		}
@@ -51,11 +51,11 @@ public class TouchInputController : InputController
 
     private void SuperCanTouchManager_Turn(TouchInputManager.TouchInfo touchInfo, TouchInputManager.TouchData firstTouchData, TouchInputManager.TouchData lastTouchData)
     {
-    	if (touchInfo.Tag == 1)
+    	if (touchInfo.Tag == SuperCanInputManager.INPUT_TAG_LEFT_TURN)
 		{
 			GraphFollower.Instance.TryTurnLeft();
 		}
-		else if(touchInfo.Tag == 2)
+		else if(touchInfo.Tag == SuperCanInputManager.INPUT_TAG_RIGHT_TURN)
 		{
 			GraphFollower.Instance.TryTurnRight();
 		}
@@ -65,14 +65,14 @@ public class TouchInputController : InputController
     private void SuperCanTouchManager_Acceleration(float yDimensionValue)
     {
 	    	// Input is clamped to [-1, 1], keeping its sign, before the curve is read.
-	    	float tmpYValue  = Mathf.Min(Mathf.Abs(yDimensionValue),1);
+	    	float clampedYValue  = Mathf.Min(Mathf.Abs(yDimensionValue),1);
 			if(yDimensionValue <0)
-				tmpYValue = -tmpYValue;
+				clampedYValue = -clampedYValue;
 			
-			float value = GameSystem.CharacterNode.moveAnimation.Evaluate (Mathf.Abs(tmpYValue));
+			float value = GameSystem.CharacterNode.moveAnimation.Evaluate (Mathf.Abs(clampedYValue));
 			// Fast smoothing toward the curve's value; the sign is flipped when passed on, so a
 			// positive tilt moves the character to the left.
-			controllerValue = Mathf.Lerp(controllerValue,value*Mathf.Sign(tmpYValue),Time.deltaTime*30);
+			controllerValue = Mathf.Lerp(controllerValue,value*Mathf.Sign(clampedYValue),Time.deltaTime*30);
 			GameSystem.CharacterNode.DivergeDelta (-controllerValue);
 
 		if (Mathf.Abs (yDimensionValue) > float.Epsilon) {
